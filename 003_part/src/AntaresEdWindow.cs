@@ -3,7 +3,7 @@ using UnityEditor;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using AntaresGameObjectCustom;
+using static AntaresGameObjectCustom;
 
 /**<summary> Class implementing Antares Editor</summary>*/ 
 public class AntaresEdWindow : EditorWindow

@@ -9,7 +9,7 @@
  */
 using UnityEngine;
 using UnityEditor;
-using AntaresGameObjectCustom;
+using static AntaresGameObjectCustom;
 
 /// <summary>
 /// Biped toolers.

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEditor;
 using System;
-using AntaresGameObjectCustom;
+using static AntaresGameObjectCustom;
 
 /// <summary>
 /// Interpolator editor.

@@ -11,7 +11,7 @@ using UnityEngine;
 using System.Threading;
 using System.IO;
 
-using AntaresGameObjectCustom;
+using static AntaresGameObjectCustom;
 
 /// <summary>
 /// Wizard antares about.

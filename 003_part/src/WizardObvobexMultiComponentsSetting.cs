@@ -19,7 +19,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using ObvobexGameObjectCustom;
+using static AntaresGameObjectCustom;
 
 public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 {    

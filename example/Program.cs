@@ -1,0 +1,15 @@
+// Starts the editor host: runs the commands of the file given, or of standard input, one a line.
+using System;
+using System.IO;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		Host host = new Host(Console.Out);
+		using (TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In)
+		{
+			host.RunScript(input);
+		}
+	}
+}
