@@ -180,7 +180,7 @@ namespace UnityEngine
 			GameObject copy = CloneTree(source, null, asAsset, map);
 			copy.name = source.name + (asAsset ? "" : "(Clone)");
 			foreach (KeyValuePair<Object, Object> pair in map)
-				if (pair.Key is Component) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
 			return original is GameObject ? (Object)copy : map[original];
 		}
 
