@@ -98,11 +98,11 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 				monoScriptHolder = Search(true,monoScriptIgnoreAntares).ToArray( typeof(MonoScript)) as MonoScript[];
 			}
 			else if (monoScriptCS) {
-				totalLinesCount = totalSharpLinesCount;
+				totalLinesCount = 0;
 				monoScriptHolder = Search("*.cs",monoScriptIgnoreAntares).ToArray( typeof(MonoScript)) as MonoScript[];
 			}
 			else if (monoScriptJS) {
-				totalLinesCount = totalJSlinesCount;
+				totalLinesCount = 0;
 				monoScriptHolder = Search("*.js",monoScriptIgnoreAntares).ToArray( typeof(MonoScript)) as MonoScript[];
 			}
 			else { monoScriptHolder = null;return;}

@@ -65,7 +65,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
+		public bool enabled { get; set; } = true;
 		public Material sharedMaterial;
 	}
 	public class MeshRenderer : Renderer { }

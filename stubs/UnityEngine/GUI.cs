@@ -217,7 +217,7 @@ namespace UnityEngine
 		{
 			if (options != null) Place(options);
 			bool clicked = Take(content) != null;
-			Print("[" + kind + "] " + address + Disabled());
+			Print("[" + kind + "] " + address + Disabled() + (GUI.color == Color.white ? "" : " (highlighted)"));
 			if (clicked) GUI.changed = true;
 			return clicked;
 		}

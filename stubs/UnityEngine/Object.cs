@@ -134,7 +134,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		public bool enabled { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour { }
