@@ -102,7 +102,7 @@ public class Host
 				if (args.Count > 1) go.transform.parent = Object(args[1]).transform;
 				break;
 			case "add": Object(args[0]).AddComponent(FindType(args[1])); break;
-			case "set": Set(args[0], args[1], rest.Substring(rest.IndexOf(args[1]) + args[1].Length).Trim()); break;
+			case "set": Set(args[0], args[1], rest.Substring(rest.IndexOf(args[1]) + args[1].Length).Trim().Trim('"')); break;
 			case "select": Selection.objects = rest == "" ? new Object[0] : rest.Split(',').Select(n => (Object)Object(n.Trim())).ToArray(); break;
 			case "menu": Menu(rest); break;
 			case "input":
@@ -306,6 +306,7 @@ public class Host
 	/// <summary>One frame: in play mode every script, in edit mode the [ExecuteInEditMode] ones.</summary>
 	void Frame(bool play)
 	{
+		if (play && !Application.isPlaying) started.Clear();
 		Application.isPlaying = play;
 		List<MonoBehaviour> scripts = Scripts().Where(s => play || s.GetType().IsDefined(typeof(ExecuteInEditMode), true)).ToList();
 		foreach (MonoBehaviour s in scripts) if (play && awoken.Add(s)) Guarded(() => UnityEngine.Scene.SendMessage(s, "Awake"));

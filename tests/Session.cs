@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -17,6 +18,12 @@ public class Session
 	readonly object host;
 	readonly MethodInfo run;
 
+	static Session()
+	{
+		// the update request goes to this machine, where nothing answers unless a test starts the update server
+		if (Environment.GetEnvironmentVariable("http_proxy") == null) Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
+	}
+
 	public Session(params string[] commands)
 	{
 		Context context = new Context();
@@ -32,6 +39,20 @@ public class Session
 		int start = output.GetStringBuilder().Length;
 		foreach (string command in commands) run.Invoke(host, new object[] { command });
 		return output.ToString().Substring(start);
+	}
+
+	/// <summary>A project folder with the given files (path, content), for the "project" command.</summary>
+	public static string Project(params string[] files)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "antares-test-" + Guid.NewGuid().ToString("N"));
+		for (int i = 0; i < files.Length; i += 2)
+		{
+			string path = Path.Combine(dir, files[i]);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllText(path, files[i + 1]);
+		}
+		Directory.CreateDirectory(Path.Combine(dir, "Assets"));
+		return dir;
 	}
 
 	class Context : AssemblyLoadContext

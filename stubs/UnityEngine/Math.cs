@@ -174,7 +174,11 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		internal static string F1(float f) { return (f == 0 ? 0f : f).ToString("F1", CultureInfo.InvariantCulture); }
+		internal static string F1(float f)
+		{
+			double rounded = Math.Round(f, 1, MidpointRounding.AwayFromZero);
+			return (rounded == 0 ? 0.0 : rounded).ToString("F1", CultureInfo.InvariantCulture);
+		}
 	}
 
 	public static class Random

@@ -32,7 +32,10 @@ public static class UpdateServer
 	{
 		while (true)
 		{
-			using (TcpClient client = listener.AcceptTcpClient())
+			TcpClient accepted;
+			try { accepted = listener.AcceptTcpClient(); }
+			catch (SocketException) { return; }
+			using (TcpClient client = accepted)
 			using (NetworkStream stream = client.GetStream())
 			{
 				StreamReader reader = new StreamReader(stream);
