@@ -66,7 +66,7 @@ public class AiRangeTests
 	public void TheViewSectorFacesTheChosenAxisOfTheParentElseTheHolderForward()
 	{
 		GameObject holder = new GameObject("holder");
-		holder.transform.rotation = Quaternion.Euler(0, 90, 0);
+		holder.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
 		AI_RangeMarker marker = holder.AddComponent<AI_Range>().CreateMarker();
 		Assert.Equal(new Vector3(1, 0, 0), marker.GetViewDirection(holder.transform));
 		marker.parentTransform = new GameObject("target").transform;

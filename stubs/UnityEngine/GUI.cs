@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, Repaint = 7, Layout = 8, DragUpdated = 9, DragPerform = 10, Used = 12, DragExited = 15,
+		MouseDown = 0, MouseUp = 1, MouseDrag = 3, Repaint = 7, DragUpdated = 9, DragPerform = 10, Used = 12, DragExited = 15,
 		mouseDown = 0, mouseUp = 1, mouseDrag = 3
 	}
 

@@ -76,15 +76,12 @@ namespace UnityEngine
 		internal bool isAsset;
 		bool activeSelf = true;
 
-		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
 		public GameObject(string name, params Type[] types) { this.name = name; AddComponent(typeof(Transform)); Scene.objects.Add(this); foreach (Type t in types) AddComponent(t); }
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool active { get { return activeSelf; } set { activeSelf = value; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -123,7 +120,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Camera camera { get { return go.GetComponent<Camera>(); } }
 		public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
@@ -188,7 +184,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			if (asAsset) { objects.Remove(copy); copy.isAsset = true; }
-			copy.tag = source.tag;
 			copy.layer = source.layer;
 			copy.active = source.active;
 			copy.hideFlags = source.hideFlags;

@@ -66,7 +66,6 @@ namespace UnityEngine
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water" };
 		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
 	}
 
 	/// <summary>file:// reads the file; http:// sends a real GET (proxy from http_proxy). Finished when constructed.</summary>
