@@ -12,7 +12,7 @@ public class AboutAndToolsTests
 	static string About(string newest, params string[] then)
 	{
 		TcpListener server = UpdateServer.Start(newest, 0);
-		string proxy = Environment.GetEnvironmentVariable("http_proxy");
+		string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? "http://127.0.0.1:9";
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
 		try
 		{
