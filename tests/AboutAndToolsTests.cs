@@ -42,8 +42,9 @@ public class AboutAndToolsTests
 		Assert.Contains("CURRENT VERSION : 1.0", shown);
 		Assert.Contains("[OpenURL] http://guild.antares.example/", shown);
 		Assert.Contains("[OpenURL] http://shop.antares.example/", shown);
-		Assert.Contains("[DropShadowLabel] ANTARES ® 1.0", shown);
-		Assert.Contains("[Button] Get new version! (highlighted)", shown);
+		string inspector = shown.Substring(shown.IndexOf("> inspect"));
+		Assert.Contains("[DropShadowLabel] ANTARES ® 1.0", inspector);
+		Assert.Contains("[Button] Get new version! (highlighted)", inspector);
 	}
 
 	[Fact]
