@@ -6,10 +6,10 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Host host = new Host(Console.Out);
+		// opened before the host makes its project folder the working folder
 		using (TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In)
 		{
-			host.RunScript(input);
+			new Host(Console.Out).RunScript(input);
 		}
 	}
 }
