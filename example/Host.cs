@@ -21,6 +21,7 @@ public class Host
 	readonly Dictionary<Component, Editor> editors = new Dictionary<Component, Editor>();
 	readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
 	GameObject inspected;
+	readonly string startFolder = Directory.GetCurrentDirectory();
 
 	public Host(TextWriter output)
 	{
@@ -127,7 +128,7 @@ public class Host
 
 	void Project(string dir)
 	{
-		dir = Path.GetFullPath(dir);
+		dir = Path.GetFullPath(dir, startFolder);
 		Directory.CreateDirectory(Path.Combine(dir, "Assets"));
 		Application.dataPath = Path.Combine(dir, "Assets");
 		Directory.SetCurrentDirectory(dir);
