@@ -15,10 +15,12 @@ public class CsBiped : MonoBehaviour
 	public CsBipedBone[] bones;
 
 	/// <summary>
-	/// Puts one CsBipedBone on each bone of the hierarchy under this object.
+	/// Puts one CsBipedBone on each bone of the hierarchy under this object, while the bones are shown.
 	/// </summary>
 	public void FindBones()
 	{
+		if (!showBones)
+			return;
 		List<CsBipedBone> found = new List<CsBipedBone>();
 		foreach (Transform child in GetComponentsInChildren<Transform>())
 		{
