@@ -36,9 +36,10 @@ public class GameObjectMenuTests
 	public void ApplyChangesToPrefabsWritesTheInstanceBackToItsPrefab()
 	{
 		string project = Session.Project("Assets/Prefabs/Crate.prefab", "prefab");
-		Session session = new Session("project " + project, "new Assets/Prefabs/Crate.prefab", "new Lid Crate", "add Crate AntaresAddon", "new Box", "select Crate,Box");
+		Session session = new Session("project " + project, "new Assets/Prefabs/Crate.prefab", "new Lid Crate", "add Crate AntaresAddon", "new Box", "select Crate,Box",
+			"set Crate Transform.localScale 2,2,2", "set Crate Transform.eulerAngles 0,90,0");
 		Assert.Contains("[Progress] Apply changes to selected prefabs | Apply to : Crate", session.Run("menu Antares/Selection/Apply changes to prefabs"));
 		session.Run("new Assets/Prefabs/Crate.prefab Box");
-		Assert.Contains("Box (0.0, 0.0, 0.0)\n  Crate (0.0, 0.0, 0.0)\n    + AntaresAddon objectDescription=, descFoldout=False, descriptionScroll=(0.0, 0.0), multiTagFoldout=False, hideInHierarchy=False\n    Lid", session.Run("tree"));
+		Assert.Contains("Box (0.0, 0.0, 0.0)\n  Crate (0.0, 0.0, 0.0) rot=(0.0, 90.0, 0.0) scale=(2.0, 2.0, 2.0)\n    + AntaresAddon objectDescription=, descFoldout=False, descriptionScroll=(0.0, 0.0), multiTagFoldout=False, hideInHierarchy=False\n    Lid", session.Run("tree"));
 	}
 }

@@ -157,11 +157,12 @@ namespace UnityEditor
 			if (go.isAsset) return AssetDatabase.GetAssetPath(go).EndsWith(".prefab") ? PrefabType.Prefab : PrefabType.ModelPrefab;
 			return prefabLinks.ContainsKey(go) ? PrefabType.PrefabInstance : PrefabType.None;
 		}
-		/// <summary>Copies the instance's components and children into the prefab asset.</summary>
+		/// <summary>Copies the instance's root transform, components and children into the prefab asset.</summary>
 		public static GameObject ReplacePrefab(GameObject go, Object targetPrefab)
 		{
 			GameObject prefab = (GameObject)targetPrefab;
 			GameObject copy = (GameObject)Scene.Clone(go, true);
+			prefab.transform.SetLocal(null, copy.transform.localPosition, copy.transform.localRotation, copy.transform.localScale);
 			foreach (Component c in prefab.components.ToArray()) if (!(c is Transform)) Scene.Destroy(c);
 			foreach (Transform child in prefab.transform.children.ToArray()) Scene.Destroy(child.gameObject);
 			foreach (Component c in copy.components) if (!(c is Transform)) { c.go = prefab; prefab.components.Add(c); }
