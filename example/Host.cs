@@ -22,16 +22,24 @@ public class Host
 	readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
 	GameObject inspected;
 	readonly string startFolder = Directory.GetCurrentDirectory();
+	readonly AssemblyLoadContext context = AssemblyLoadContext.GetLoadContext(typeof(Host).Assembly);
 
 	public Host(TextWriter output)
 	{
 		StandIn.Out = output;
 		Assembly.Load(new AssemblyName("Antares"));
-		foreach (Assembly assembly in AssemblyLoadContext.GetLoadContext(typeof(Host).Assembly).Assemblies)
+		foreach (Assembly assembly in context.Assemblies)
 			if (assembly.GetName().Name.StartsWith("Unity") || assembly.GetReferencedAssemblies().Any(a => a.Name == "UnityEngine"))
-				types.AddRange(assembly.GetTypes());
-		foreach (Type type in types)
+				AddTypes(assembly);
+		Project(Path.Combine(Path.GetTempPath(), "antares-" + Guid.NewGuid().ToString("N")));
+	}
+
+	/// <summary>Takes an assembly's scripts, editors, menu items and gizmo methods, as Unity does with a project's scripts.</summary>
+	void AddTypes(Assembly assembly)
+	{
+		foreach (Type type in assembly.GetTypes())
 		{
+			types.Add(type);
 			foreach (CustomEditor attribute in type.GetCustomAttributes(typeof(CustomEditor), false))
 				editorTypes[attribute.inspectedType] = type;
 			foreach (MethodInfo method in type.GetMethods(All | BindingFlags.DeclaredOnly))
@@ -41,7 +49,6 @@ public class Host
 				if (method.IsDefined(typeof(DrawGizmo), false)) gizmoMethods.Add(method);
 			}
 		}
-		Project(Path.Combine(Path.GetTempPath(), "antares-" + Guid.NewGuid().ToString("N")));
 	}
 
 	/// <summary>Drops a menu item's shortcut ("Add Child &amp;c" is "Add Child").</summary>
@@ -132,6 +139,10 @@ public class Host
 		Directory.CreateDirectory(Path.Combine(dir, "Assets"));
 		Application.dataPath = Path.Combine(dir, "Assets");
 		Directory.SetCurrentDirectory(dir);
+		// the user's own scripts, built into assemblies anywhere under Assets, once each
+		foreach (string dll in Directory.GetFiles(Application.dataPath, "*.dll", SearchOption.AllDirectories))
+			if (!context.Assemblies.Any(a => a.GetName().Name == Path.GetFileNameWithoutExtension(dll)))
+				AddTypes(context.LoadFromAssemblyPath(dll));
 	}
 
 	GameObject Object(string name)

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +58,8 @@ public class BipedInterpolatorTests
 		session.Run("select Hero", "menu Antares/Biped/Add Biped finder module", "inspect", "input Show Bones=false", "inspect");
 		Assert.DoesNotContain("CsBipedBone", session.Run("tree"));
 		Assert.DoesNotContain("[Gizmos", session.Run("gizmos"));
+		session.Run("select Bip01", "inspect", "select Hero", "inspect");
+		Assert.DoesNotContain("CsBipedBone", session.Run("tree"));
 		session.Run("set \"Bip01 Head\" Transform.position 0,1,0", "input Show Bones=true", "inspect");
 		Assert.Contains("[Gizmos.DrawLine] (0.0, 0.0, 0.0) (0.0, 1.0, 0.0)", session.Run("gizmos"));
 	}
@@ -69,10 +73,13 @@ public class BipedInterpolatorTests
 		Assert.Contains("--- AntaresInterpolator", session.Run("inspect"));
 	}
 
-	static Session InterpolatorWithClip()
+	/// <summary>A project with a clip and the user's script built apart (tests/UserScript) in Assets/Plugins.</summary>
+	static Session InterpolatorWithClip(string script = "Speedometer")
 	{
 		string project = Session.Project("Assets/Anims/speed.anim", "0 0\n1 2\n2 1\n");
-		return new Session("project " + project, "new Car", "add Car Speedometer", "select Car", "menu Antares/GameObject/Add Interpolator",
+		Directory.CreateDirectory(Path.Combine(project, "Assets", "Plugins"));
+		File.Copy(Path.Combine(AppContext.BaseDirectory, "UserScript.dll"), Path.Combine(project, "Assets", "Plugins", "UserScript.dll"));
+		return new Session("project " + project, "new Car", "add Car " + script, "select Car", "menu Antares/GameObject/Add Interpolator",
 			"input Animation Clip=Assets/Anims/speed.anim", "inspect");
 	}
 
@@ -96,6 +103,14 @@ public class BipedInterpolatorTests
 		Assert.Contains("[Popup] Interpolation var = speed", session.Run("inspect"));
 		session.Run("play");
 		Assert.Contains("+ Speedometer speed=Car, notAnInterpolator=0", session.Run("tree"));
+	}
+
+	[Fact]
+	public void AUsersScriptUnderAssetsIsLoadedWithTheProjectAndPlayBindsItsField()
+	{
+		Session session = InterpolatorWithClip("Speedo");
+		session.Run("input Interpolation for=Car", "inspect", "play");
+		Assert.Contains("+ Speedo speed=Car", session.Run("tree"));
 	}
 
 	[Fact]

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public class Speedo : MonoBehaviour { public AntaresInterpolator speed; }
