@@ -350,7 +350,7 @@ public class Host
 
 	static string Format(object value)
 	{
-		if (value is System.Collections.IEnumerable && !(value is string))
+		if (value is System.Collections.IEnumerable && !(value is string) && !(value is Object))
 			return "[" + string.Join(", ", ((System.Collections.IEnumerable)value).Cast<object>().Select(Format)) + "]";
 		return StandIn.Show(value);
 	}

@@ -98,6 +98,9 @@ public class AboutAndToolsTests
 		Assert.Contains("+ Terrain leftNeighbor=T1, topNeighbor=None, rightNeighbor=T1", session.Run("tree"));
 		session.Run("set T0 TerrainSetNeighbors.dinamic false", "set T0 TerrainSetNeighbors.top T1", "select T0", "menu CONTEXT/TerrainSetNeighbors/SetNeoNeighbors");
 		Assert.Contains("+ Terrain leftNeighbor=T1, topNeighbor=T1, rightNeighbor=T1", session.Run("tree"));
+		// the context menu before Start has run
+		session.Run("new T2", "add T2 Terrain", "add T2 TerrainSetNeighbors", "set T2 TerrainSetNeighbors.bottom T1", "select T2", "menu CONTEXT/TerrainSetNeighbors/SetNeoNeighbors");
+		Assert.Contains("+ Terrain leftNeighbor=None, topNeighbor=None, rightNeighbor=None, bottomNeighbor=T1", session.Run("tree"));
 	}
 
 	[Fact]

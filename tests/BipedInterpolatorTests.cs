@@ -10,6 +10,13 @@ public class Speedometer : MonoBehaviour
 	public float notAnInterpolator;
 }
 
+/// <summary>A user's script with two fields for the interpolator.</summary>
+public class Tachometer : MonoBehaviour
+{
+	public AntaresInterpolator speed;
+	public AntaresInterpolator rpm;
+}
+
 public class BipedInterpolatorTests
 {
 	static Session Biped()
@@ -76,7 +83,7 @@ public class BipedInterpolatorTests
 	/// <summary>A project with a clip and the user's script built apart (tests/UserScript) in Assets/Plugins.</summary>
 	static Session InterpolatorWithClip(string script = "Speedometer")
 	{
-		string project = Session.Project("Assets/Anims/speed.anim", "0 0\n1 2\n2 1\n");
+		string project = Session.Project("Assets/Anims/speed.anim", "0 0\n1 2\n2 1\n", "Assets/Anims/empty.anim", "");
 		Directory.CreateDirectory(Path.Combine(project, "Assets", "Plugins"));
 		File.Copy(Path.Combine(AppContext.BaseDirectory, "UserScript.dll"), Path.Combine(project, "Assets", "Plugins", "UserScript.dll"));
 		return new Session("project " + project, "new Car", "add Car " + script, "select Car", "menu Antares/GameObject/Add Interpolator",
@@ -89,6 +96,9 @@ public class BipedInterpolatorTests
 		Session session = InterpolatorWithClip();
 		Assert.Contains("No field found.", session.Run("inspect"));
 		Assert.Contains("[Handles.DrawAAPolyLine] 64 points from (0.0, 0.0, 0.0) to (1.0, 0.5, 0.0)", session.Run("input ShowCurve=true", "inspect"));
+		// a clip with no curves yet leaves none
+		Assert.DoesNotContain("Exception", session.Run("input Animation Clip=Assets/Anims/empty.anim", "inspect", "scene 0 0", "input Interpolation for=Car", "inspect"));
+		Assert.Contains("sourceClip=empty, curve=None, target=Car, fieldName=speed", session.Run("tree"));
 	}
 
 	[Fact]
@@ -103,6 +113,9 @@ public class BipedInterpolatorTests
 		Assert.Contains("[Popup] Interpolation var = speed", session.Run("inspect"));
 		session.Run("play");
 		Assert.Contains("+ Speedometer speed=Car, notAnInterpolator=0", session.Run("tree"));
+		// the second field of another target, then a target with one field
+		session.Run("new Dash", "add Dash Tachometer", "input Interpolation for=Dash", "inspect", "input Interpolation var=rpm", "inspect", "input Interpolation for=Car", "inspect");
+		Assert.Contains("[Popup] Interpolation var = speed", session.Run("inspect"));
 	}
 
 	[Fact]

@@ -37,6 +37,9 @@ public class WindowTests
 		Assert.Contains("[Button] Select All\n[Ping] T1\n[Ping] T2", shown);
 		Assert.Contains("--- TerrainSetNeighbors", session.Run("inspect"));
 		Assert.Contains("= T2", shown);
+		// a script whose class is not found (Mover.js) is searched too
+		Assert.Contains("[Label] Total scripts count : 2", session.Run("input search=true", "window AntaresEdMainWindow"));
+		Assert.Contains("[Label] Lines Count : 2", session.Run("window AntaresEdMainWindow"));
 	}
 
 	[Fact]
@@ -53,6 +56,12 @@ public class WindowTests
 		Assert.Contains("[Log] Total Objects Exported : 1", session.Run("savepanel " + out1, "input Export=true", "window AntaresEdMainWindow"));
 		Assert.Equal(new[] { Path.Combine(out1, "Tree.unity3d") }, Directory.GetFiles(out1));
 		Assert.StartsWith("main: Assets/Models/Tree.fbx\n", File.ReadAllText(Path.Combine(out1, "Tree.unity3d")));
+		// two assets of one name, from two folders, go to two bundles
+		string out2 = Path.Combine(out1, "twins");
+		Directory.CreateDirectory(out2);
+		session = new Session("project " + Session.Project("Assets/Models/Tree.fbx", "m", "Assets/Prefabs/Tree.prefab", "p"), "menu Antares/Open Antares Browser", "input Assets=true", "window AntaresEdMainWindow",
+			"input All Objects=true", "window AntaresEdMainWindow", "input Select All  (2 Objects)=true", "window AntaresEdMainWindow", "savepanel " + out2, "input Export=true", "window AntaresEdMainWindow");
+		Assert.Equal(2, Directory.GetFiles(out2).Length);
 	}
 
 	[Fact]
@@ -91,6 +100,7 @@ public class WindowTests
 		Assert.Contains("[Notification] Received : 2 objects", session.Run("drop AntaresBasket Assets/Textures/bark.png Assets/Textures/leaf.jpg"));
 		Assert.Contains("[Notification] Received : 1 objects", session.Run("drop AntaresBasket Assets/Materials/Wood.mat"));
 		Assert.Contains("[Notification] Received : 1 objects", session.Run("drop AntaresBasket Assets/Sounds/hit.wav"));
+		Assert.DoesNotContain("[Log]", session.Run("drop AntaresBasket"));
 		Assert.Contains("= hit\n", session.Run("window AntaresBasket"));
 		Assert.Contains("= Rock\n[Button] Remove\n[RepeatButton] Push & Drag\n[ObjectField] 2009 - ", session.Run("input GameObject=GameObject", "window AntaresBasket"));
 		Assert.Contains("= Crate\n[Button] Remove\n[RepeatButton] Push & Drag\n[ObjectField] 2009 - ", session.Run("input Prefab=Prefab", "window AntaresBasket"));
@@ -148,8 +158,10 @@ public class WindowTests
 	{
 		Session session = Dublicator();
 		session.Run("drop WizardObvobexMultiComponentsSetting Source.TerrainSetNeighbors", "input Select childrens=true", "window WizardObvobexMultiComponentsSetting");
-		session.Run("drop WizardObvobexMultiComponentsSetting A B", "input Dinamic=false", "window WizardObvobexMultiComponentsSetting");
-		Assert.Contains("= A\n[Button] Remove\n[ObjectField] Objects to which the component and its settings  will be added = A1\n", session.Run("window WizardObvobexMultiComponentsSetting"));
+		session.Run("new A2 A1", "drop WizardObvobexMultiComponentsSetting A B", "input Dinamic=false", "window WizardObvobexMultiComponentsSetting");
+		string shown = session.Run("window WizardObvobexMultiComponentsSetting");
+		Assert.Contains("= A\n[Button] Remove\n[ObjectField] Objects to which the component and its settings  will be added = A1\n", shown);
+		Assert.Equal(1, shown.Split("= A2\n").Length - 1);
 		Assert.Contains("[Notification] Done", session.Run("input Add component=true", "window WizardObvobexMultiComponentsSetting"));
 		string tree = session.Run("tree");
 		Assert.Contains("A (0.0, 0.0, 0.0)\n  + TerrainSetNeighbors left=None, top=None, right=Right, bottom=None, dinamic=False\n  A1 (0.0, 0.0, 0.0)\n    + TerrainSetNeighbors left=None, top=None, right=Right", tree);

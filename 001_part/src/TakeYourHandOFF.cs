@@ -22,7 +22,8 @@ public class TakeYourHandOFF : MonoBehaviour {
 		int nChildren = transform.childCount;
 		int i;
 		for (i = 0; i < nChildren; ++i) {
-			transform.GetChild(i).gameObject.GetComponent<TakeYourHandOFF>().RestoreEditing();
+			if (transform.GetChild(i).GetComponent<TakeYourHandOFF>())
+				transform.GetChild(i).gameObject.GetComponent<TakeYourHandOFF>().RestoreEditing();
 		}
 
 	}

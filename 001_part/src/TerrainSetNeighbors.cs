@@ -22,6 +22,7 @@ public class TerrainSetNeighbors : MonoBehaviour {
 
 	[ContextMenu("SetNeoNeighbors")]
 	public void SetNeoNeighbors() {
+		if (terr == null) terr = (Terrain)this.GetComponent(typeof(Terrain));
 		terr.SetNeighbors(left, top, right, bottom);
 	}
 

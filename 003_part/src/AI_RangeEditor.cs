@@ -158,6 +158,10 @@ public class AI_RangeEditor: Editor
 			GUILayout.EndHorizontal ();
 			GUI.enabled = true;
 			
+			// the zone's own fields were written directly, so mark it to be saved with the scene
+			if (_changed)
+				EditorUtility.SetDirty (_target.markersComponents [i].gameObject);
+			
 			// delete selected zone
 			if (GUILayout.Button ("Delete Zone", EditorStyles.miniButton, GUILayout.Width (128f))) {
 				Undo.RegisterSceneUndo ("Delete Zone");
@@ -165,6 +169,7 @@ public class AI_RangeEditor: Editor
 				_target.markersComponents.Remove (zoneToRemove);
 				DestroyImmediate (zoneToRemove.gameObject);
 				count--;
+				i--;
 			}
 			
 			

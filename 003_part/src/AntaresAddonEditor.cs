@@ -67,9 +67,9 @@ public class AntaresAddonEditor : UnityEditor.Editor
             //multilined textArea
             targetObject.descriptionScroll = EditorGUILayout.BeginScrollView(targetObject.descriptionScroll, true, true, GUILayout.Height(256f));
             string previousText = targetObject.objectDescription;
-            GUIStyle areStyle = EditorStyles.textField;
+            GUIStyle areStyle = new GUIStyle(EditorStyles.textField);
             areStyle.wordWrap = true;
-            targetObject.objectDescription = GUILayout.TextArea(targetObject.objectDescription, GUILayout.ExpandWidth(true), GUILayout.ExpandHeight(true));
+            targetObject.objectDescription = GUILayout.TextArea(targetObject.objectDescription, areStyle, GUILayout.ExpandWidth(true), GUILayout.ExpandHeight(true));
             if (previousText != targetObject.objectDescription)
             {
                 update = true;
@@ -90,6 +90,7 @@ public class AntaresAddonEditor : UnityEditor.Editor
         //Update data
         if (update)
         {
+            EditorUtility.SetDirty(targetObject);
             serializedObj.Update();
             serializedObj.ApplyModifiedProperties();
         }
@@ -204,7 +205,7 @@ public class AntaresAddonEditor : UnityEditor.Editor
         EditorGUILayout.Separator();
 
         GUI.enabled = lC != 0;
-        GUI.enabled = selected;
+        GUI.enabled = GUI.enabled && selected;
         GUI.color = buttonColor;
 
         if (GUILayout.Button("Remove All Multitags", EditorStyles.miniButton, GUILayout.Width(128f)))

@@ -60,7 +60,7 @@ public class AntaresBasket : EditorWindow
         buttonsContent[6]       = new GUIContent("Sound", "");
         buttonsContent[7]       = new GUIContent("Export", "Export to Asset Bundle");
 
-        buttonsStyle             = EditorStyles.miniButton;
+        buttonsStyle             = new GUIStyle(EditorStyles.miniButton);
         buttonsStyle.active.textColor = Color.white;
         buttonsStyle.onActive.textColor    = AntaresEdWindow.colorSelected;
         buttonsStyle.onHover.textColor     = AntaresEdWindow.colorSelected;
@@ -81,12 +81,12 @@ public class AntaresBasket : EditorWindow
                 GUI.enabled                = false;
                 GUIStyle gs                = GUIStyle.none;
 
-                Rect imageRect=new Rect(window.position.width-512, window.position.height-512, 512, 512);
+                Rect imageRect=new Rect(position.width-512, position.height-512, 512, 512);
                     
                 gs.Draw(imageRect, AntaresGameObjectCustom.Routines.imageBackground,false,false,false,false);                
                 GUI.enabled                = true;
                              
-                AntaresGameObjectCustom.Routines.ShowCredits(new Rect(window.position.width-115, window.position.height - 45 - 15, 100, 32));
+                AntaresGameObjectCustom.Routines.ShowCredits(new Rect(position.width-115, position.height - 45 - 15, 100, 32));
             
             }
 
@@ -151,7 +151,7 @@ public class AntaresBasket : EditorWindow
             toDrag                      = null;
         }
 
-        if (Event.current.type == EventType.DragExited)
+        if (Event.current.type == EventType.DragPerform && DragAndDrop.objectReferences.Length > 0)
         {            
                 if (toDrag)
                 {
@@ -330,7 +330,7 @@ public class AntaresBasket : EditorWindow
         
     catch (Exception e)
     { 
-        
+        Debug.Log(e);
     }
 }
 
@@ -349,10 +349,11 @@ public class AntaresBasket : EditorWindow
             if (mainAsset == null || !listToExport.ContainsKey(mainAsset))
             {
                 ShowNotification(new GUIContent("You must select Main Object", AntaresGameObjectCustom.Routines.imageIconSmall));
-                return;
             }
-
-            Export();
+            else
+            {
+                Export();
+            }
         }
 
         GUI.enabled = true;
@@ -441,7 +442,7 @@ public class AntaresBasket : EditorWindow
         if (folder == "") folder = Application.dataPath;
         bundleName = EditorUtility.SaveFilePanel(message, folder, "Export", "unity3d");
         if (folder == "" || bundleName == "") return;
-        lastSavedFolder = bundleName;
+        lastSavedFolder = System.IO.Path.GetDirectoryName(bundleName);
 
         UnityEngine.Object[] tex_c = new UnityEngine.Object[listToExport.Count];
         UnityEngine.Object[] tex_tojoin = new UnityEngine.Object[listToExport.Count - 1];
@@ -451,13 +452,9 @@ public class AntaresBasket : EditorWindow
 
         foreach (UnityEngine.Object o in tex_c)
         {
-            if (!listToExportMainAsset[o])
+            if (o != mainAsset)
             {
                 tex_tojoin[j++] = o;
-            }
-            else
-            {
-                mainAsset = o;
             }
         }
 

@@ -148,6 +148,10 @@ public class AntaresCurveEditor : UnityEditor.Editor
         GUI.enabled = true;
         EditorGUILayout.EndHorizontal();
 
+        if (GUI.changed)
+        {
+            EditorUtility.SetDirty(targetObject);
+        }
         serializedObject.ApplyModifiedProperties();
 
         AntaresGameObjectCustom.Routines.DrawFooter();

@@ -142,6 +142,10 @@ public class AntaresCurvedRoad : UnityEditor.Editor
 
         EditorGUILayout.EndHorizontal();
 
+        if (GUI.changed)
+        {
+            EditorUtility.SetDirty(targetObject);
+        }
         if (roadNeedUpdate && !applyChanges)
         {
             serializedObject.ApplyModifiedProperties();

@@ -54,7 +54,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			Rect placementCredits = new Rect(window.position.width-120,1, 100,32);
 			AntaresGameObjectCustom.Routines.ShowCredits(placementCredits);
 		}
-		} catch { }
+		} catch (Exception e) { Debug.Log(e); }
 	}
 	private void GetObjectWithScriptTab() {
 		int colelftWidth = 400;
@@ -82,7 +82,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			if (monoScriptLastSelected!=null) {
 				GUILayout.Space( -70 );
 				monoScriptLastSelected = EditorGUILayout.ObjectField( monoScriptLastSelectedContent, monoScriptLastSelected, typeOfObject, GUILayout.Width( 256 ), GUILayout.Height( 20 )) as MonoScript;
-				if (GUI.changed) {
+				if (GUI.changed && monoScriptLastSelected != null) {
 					monoScriptLastUpdateTime = false;
 					grabScriptInfo = true;
                     monoScriptCurrentLineCount = ProcessFile(AssetDatabase.GetAssetPath(monoScriptLastSelected.GetInstanceID()));
@@ -108,7 +108,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			else { monoScriptHolder = null;return;}
             if (grabScriptInfo)
             {
-                if (monoScriptLastSelected.GetClass().BaseType == typeof(System.Object))
+                if (monoScriptLastSelected.GetClass() == null || monoScriptLastSelected.GetClass().BaseType == typeof(System.Object))
                 {
                     monoScriptParents = null;
                 }
@@ -158,12 +158,14 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 				if (found == null) {
 					monoScriptLastUpdateTime = false;
 					EditorGUILayout.EndHorizontal();
+					EditorGUILayout.EndScrollView();
+					EditorGUILayout.EndHorizontal();
 					return;
 				}
                 monoScriptCurrentLineCount = ProcessFile(AssetDatabase.GetAssetPath(monoScriptLastSelected.GetInstanceID()));
 				Type foundType = found.GetClass();
 				UnityEngine.Object[] objs = null;
-				if (foundType.IsSubclassOf(typeof(MonoBehaviour))){
+				if (foundType != null && foundType.IsSubclassOf(typeof(MonoBehaviour))){
 					objs = UnityEngine.Object.FindObjectsOfType(found.GetClass());
 				}
 				else {

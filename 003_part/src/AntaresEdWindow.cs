@@ -178,7 +178,7 @@ public class AntaresEdWindow : EditorWindow
 		
 		EditorGUILayout.BeginHorizontal();
 			GUILayout.Space( -32 );
-			editSelectedIndex = EditorGUILayout.Popup( Lang("Edit") , editSelectedIndex, editOptionsEng,
+			editSelectedIndex = EditorGUILayout.Popup( Lang("Edit") , editSelectedIndex, languageSelected == 0 ? editOptionsEng : editOptionsRus,
 				GUILayout.Width ( 128 ), GUILayout.Height( 32 )	);
 		    if (GUI.changed)
 	        {
@@ -293,7 +293,7 @@ public class AntaresEdWindow : EditorWindow
 	public ArrayList Search( string fileMask )
 	{
 		ArrayList arrayList = new ArrayList();
-		int hashCount = Application.dataPath.Length + 1;
+		int hashCount = Application.dataPath.Length - 6;
 		
 		System.Type tMonoScript = null;
 		if (fileMask == "*.cs")
@@ -545,6 +545,7 @@ public class AntaresEdWindow : EditorWindow
 		List<DirectoryInfo> keyList						=  (List<DirectoryInfo>) toExport["Keys"];
 		
 		List<AntaresEdMainWindow.ExportedOptions> exportedList	= new List<AntaresEdMainWindow.ExportedOptions>();
+		List<string> exportedNames						= new List<string>();
 		foreach (DirectoryInfo key in keyList)
 		{
 			List<AntaresEdMainWindow.ExportedOptions> list = (List<AntaresEdMainWindow.ExportedOptions>) toExport[key];
@@ -557,10 +558,18 @@ public class AntaresEdWindow : EditorWindow
 				{
 					exportedList.Add( tmp );
 					
+					// a second asset of the same name gets a number, so it doesn't overwrite the first
+					string bundleName = tmp.obj.name;
+					for (int k = 2; exportedNames.Contains( bundleName ); k++)
+					{
+						bundleName = tmp.obj.name + " " + k;
+					}
+					exportedNames.Add( bundleName );
+					
 					if (!BuildPipeline.BuildAssetBundle( 	
 						tmp.obj ,
 						null,
-						path + Path.DirectorySeparatorChar + tmp.obj.name + ".unity3d" ,
+						path + Path.DirectorySeparatorChar + bundleName + ".unity3d" ,
 						options
 						))
 	                {

@@ -493,10 +493,10 @@ public class AntaresGameObjectCustom : Editor
 			{
 				brushObjParents.Add(newObj, cur.transform.parent.gameObject);
 			}
-			brushEmptyObj = new GameObject("brushEmptyObj");
-			brushEmptyObj.transform.position = new Vector3(100000f, 100000f, 100000f);
-			brushEmptyObj.transform.parent = brushParent.transform;
 		}
+		brushEmptyObj = new GameObject("brushEmptyObj");
+		brushEmptyObj.transform.position = new Vector3(100000f, 100000f, 100000f);
+		brushEmptyObj.transform.parent = brushParent.transform;
 		Selection.activeGameObject = brushEmptyObj;
 	}
 
@@ -634,6 +634,7 @@ public class AntaresGameObjectCustom : Editor
 		if ((Event.current.type == EventType.mouseDown) && (Event.current.button == 2))
 		{
 			SceneView.current.FrameSelected();
+			scenePivot = targetTransform.position;
 		}
 
 		if ((Event.current.type == EventType.mouseUp) && (Event.current.button == 2) && (scenePivot != Vector3.zero))

@@ -120,7 +120,7 @@ public partial class InterpolatorEditor : Editor
         GUILayout.Label("Animation Clip : ");
 
         // The old clip is kept so the curve is replaced only when a different non-null clip is
-        // chosen, taking the first curve the clip returns.
+        // chosen, taking the first curve the clip returns, or none when it has no curves yet.
         AnimationClip oldClip = _targetObject.sourceClip;
         _targetObject.sourceClip = EditorGUILayout.ObjectField(
                 _targetObject.sourceClip,
@@ -131,7 +131,8 @@ public partial class InterpolatorEditor : Editor
         {
             if (_targetObject.sourceClip != oldClip)
             {
-                _targetObject.curve = AnimationUtility.GetAllCurves(_targetObject.sourceClip)[0].curve;
+                AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(_targetObject.sourceClip);
+                _targetObject.curve = curves.Length > 0 ? curves[0].curve : null;
             }
         }
         GUILayout.EndHorizontal();
@@ -184,6 +185,7 @@ public partial class InterpolatorEditor : Editor
                 if (_targetObject.target.GetType() == typeof(Transform))
                 {
                     _targetObject.fieldName = "";
+                    _selectedField = 0;
                     _fieldContentList.Clear();
                     foreach (Component item in _targetObject.target.GetComponents<Component>())
                     {
@@ -258,7 +260,8 @@ public partial class InterpolatorEditor : Editor
         // selected, so clip edits reach the component.
         if (_targetObject.sourceClip != null)
         {
-            _targetObject.curve = AnimationUtility.GetAllCurves(_targetObject.sourceClip)[0].curve;
+            AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(_targetObject.sourceClip);
+            _targetObject.curve = curves.Length > 0 ? curves[0].curve : null;
         }
     }
 
@@ -335,7 +338,8 @@ public partial class InterpolatorEditor : Editor
             component.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
 
         // Refreshes the curve from the clip on each call; sourceClip must be set.
-        _targetObject.curve = AnimationUtility.GetAllCurves(_targetObject.sourceClip)[0].curve;
+        AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(_targetObject.sourceClip);
+        _targetObject.curve = curves.Length > 0 ? curves[0].curve : null;
 
         foreach (FieldInfo field in fields)
         {

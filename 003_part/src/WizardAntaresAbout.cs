@@ -1,14 +1,12 @@
 /*
  * About window that shows the package's current version, offers an update button when a newer one
- * is reported, and lists project text in a scroll view. GetVersion starts one background thread
- * the first time it is called with no version known; that thread reads a local version file, sends
- * that version to a remote endpoint, and stores the results in the static currentVersion and
- * newVersion. OnGUI reads those statics on each pass, so the label and update button appear once
- * the thread has filled them.
+ * is reported, and lists project text in a scroll view. GetVersion, called on each GUI pass, reads a
+ * local version file, sends that version to a remote endpoint, and stores the results in the static
+ * currentVersion and newVersion. The requests are made and read on the main thread, the only one the
+ * engine allows, a step a pass, so the label and update button appear once they have finished.
  */
 using UnityEditor;
 using UnityEngine;
-using System.Threading;
 using System.IO;
 
 using static AntaresGameObjectCustom;
@@ -19,8 +17,8 @@ using static AntaresGameObjectCustom;
 public class WizardAntaresAbout : EditorWindow
 {
 	/// <summary>
-	/// Set only by CreateWindow; OnGUI reads its position, so the window must be opened through
-	/// CreateWindow.
+	/// Set by CreateWindow, and again by OnGUI when a recompile has cleared it; OnGUI reads its
+	/// position.
 	/// </summary>
 	public static WizardAntaresAbout wizard;
 	static public string currentVersion = "";
@@ -33,10 +31,11 @@ public class WizardAntaresAbout : EditorWindow
 	Vector2 _scroll;
 
 	/// <summary>
-	/// Null until the first load starts and never reset, so GetVersion starts at most one thread
-	/// even if loading failed.
+	/// The requests for the local version file and for the server's answer; null until made and
+	/// never reset, so each is made at most once even if loading failed.
 	/// </summary>
-	static Thread _loadThread;
+	static WWW _localVersion;
+	static WWW _www;
 
 	public static void CreateWindow()
 	{
@@ -57,11 +56,12 @@ public class WizardAntaresAbout : EditorWindow
 		{
 			return;
 		}
+		if( wizard == null) wizard = this;
 
 		// A 256 px label centred on the window: width 512 gives x = 256 − 128 = 128.
 		Rect r = new Rect( wizard.position.width * 0.5f - 128.0f, -15.0f, 256.0f, 60.0f);
         EditorGUI.DropShadowLabel( r, "ABOUT ANTARES PROJECT\n\nCURRENT VERSION : " + GetVersion());
-		// Donation button sits 15 px below the label, 25 px when the update button is shown.
+		// Donation button sits 15 px below the label, 35 px, under the update button, when that is shown.
 		float offsetUpdateButton = 15.0f;
 		if( !string.IsNullOrEmpty( newVersion))
 		{
@@ -70,7 +70,7 @@ public class WizardAntaresAbout : EditorWindow
 			{
 				Application.OpenURL( AntaresGameObjectCustom.AntaresLoadUrl);
 			}
-			offsetUpdateButton = 25.0f;
+			offsetUpdateButton = 35.0f;
 			GUI.color = Color.white;
 		}
 		if( GUI.Button( new Rect( r.x + 64.0f, r.yMax + offsetUpdateButton, 128.0f, 25.0f), "Donation", EditorStyles.miniButton))
@@ -127,48 +127,38 @@ public class WizardAntaresAbout : EditorWindow
 
 	public static string GetVersion()
 	{
-		// Returns an empty string until the thread fills currentVersion; OnGUI calls this on every
+		// Returns an empty string until the local request finishes; OnGUI calls this on every
 		// pass, so a later pass shows the value.
-		if( string.IsNullOrEmpty( currentVersion) && _loadThread == null)
-		{
-			_loadThread = new Thread( TestCore);
-			_loadThread.Start();
-		}
+		TestCore();
 		return currentVersion;
-	}
-
-	void OnApplicationQuit()
-	{
-		// stop load if not loaded
-		if( _loadThread != null)
-		{
-			_loadThread.Abort();
-		}
 	}
 
 	static void TestCore()
 	{
         // Reads AntaresVersion.txt from the Antares folder under the project's data path.
-        var localVersion = new WWW("file://" + Application.dataPath + Path.DirectorySeparatorChar + "Antares" + Path.DirectorySeparatorChar + "AntaresVersion.txt");
-	    // Spins until the request finishes, blocking only this background thread.
-	    do
+        if (_localVersion == null)
+        {
+            _localVersion = new WWW("file://" + Application.dataPath + Path.DirectorySeparatorChar + "Antares" + Path.DirectorySeparatorChar + "AntaresVersion.txt");
+        }
+	    // Until the request finishes, a later pass looks again.
+	    if (!_localVersion.isDone)
 	    {
-	    } while (!localVersion.isDone);
+	        return;
+	    }
 
 	    // On error currentVersion stays empty and the remote query goes out with an empty vers
 	    // value.
-	    if (string.IsNullOrEmpty(localVersion.error))
+	    if (_www == null)
 	    {
-            currentVersion = localVersion.data;
+	        if (string.IsNullOrEmpty(_localVersion.error))
+	        {
+	            currentVersion = _localVersion.data;
+	        }
+	        _www = new WWW("http://antares-updates.example/ANTARES/AntaresVersion.php?vers=" + currentVersion);
 	    }
-
-        WWW www = new WWW("http://antares-updates.example/ANTARES/AntaresVersion.php?vers=" + currentVersion);
-	    do
+	    if (_www.isDone && string.IsNullOrEmpty(_www.error))
 	    {
-	    } while (!www.isDone);
-	    if (string.IsNullOrEmpty(www.error))
-	    {
-	        newVersion = www.data;
+	        newVersion = _www.data;
 	        // "ok" means no newer version, so it is cleared and no update button is shown.
 	        if (newVersion == "ok")
 	        {

@@ -24,8 +24,8 @@ using static AntaresGameObjectCustom;
 public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 {    
 	/// <summary>
-	/// Set only by CreateWizard; OnGUI and the layout helpers read its position to place every
-	/// area, so the window must be opened through the menu item.
+	/// Set by CreateWizard, and again by OnGUI when a recompile has cleared it; OnGUI and the
+	/// layout helpers read its position to place every area.
 	/// </summary>
 	private static WizardObvobexMultiComponentsSetting wizard;
 	
@@ -45,6 +45,11 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 	private bool _selectChildrens;
 	
 	private List<Container> _objects = new List<Container>();
+	
+	/// <summary>
+	/// Set when a drag is dropped on the window; only then does DragExited take what was dragged.
+	/// </summary>
+	private bool _dropped;
 	
 	/// <summary>
 	/// Shared with Container.ProcessComponent, which copies only entries whose value is true; both
@@ -72,6 +77,8 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
     	// If Unity editor is compiling than return.
     	if (EditorApplication.isCompiling) return;
     	
+    	if (wizard == null) wizard = this;
+    	
     	try
     	{
     		// Adjust visual on wizard screen
@@ -84,13 +91,14 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 			Routines.ShowCredits(rect_label);
 				
 			// Showing the Copy cursor and consuming the event is what lets the window accept the
-			// drop; the actual handling waits for DragExited.
+			// drop; the actual handling waits for the DragExited that follows the drop.
 			if (Event.current.type == EventType.DragUpdated || Event.current.type == EventType.DragPerform)
 			{
                     DragAndDrop.visualMode = DragAndDropVisualMode.Copy;
                     if (Event.current.type == EventType.DragPerform)
 					{
 						DragAndDrop.AcceptDrag();
+						_dropped = true;
 					}
 					
 					// Focus on wizard window
@@ -99,10 +107,11 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 			}			
 			
 			// Check if there are any components to be dragged and dropped
-			if (Event.current.type == EventType.DragExited)
+			if (Event.current.type == EventType.DragExited && _dropped)
 			{
+				_dropped = false;
 				// Check, is dragged object not gameobject
-				if(DragAndDrop.objectReferences[0] as Component != null)
+				if(DragAndDrop.objectReferences.Length > 0 && DragAndDrop.objectReferences[0] as Component != null)
 				{
 					// If component - Set it and show notification.
 					// Also and make reflection for parse set of component fields and properties
@@ -434,11 +443,9 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 	   		// Look for all childrens and add them as 
 	   		_childrens = new List<Container>();
 	   		
-	   		// GetComponentsInChildren includes the object's own Transform, which the check below
-	   		// skips, and returns descendants at every depth. Each descendant's container then
-	   		// collects its own descendants too, so a grandchild gets an entry directly under the
-	   		// root and another under its parent.
-	   		foreach (Transform child in obj.GetComponentsInChildren<Transform>())
+	   		// Only the direct children: each child's container collects its own children in turn,
+	   		// so every descendant gets one entry, under its parent.
+	   		foreach (Transform child in obj.transform)
 	   		{
 	   			// Add new container for childs
 	   			if (child.gameObject != obj)

@@ -64,7 +64,7 @@ namespace UnityEditor
 						if (p.Length == 2) keys.Add(new Keyframe(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture)));
 					}
 					AnimationClip clip = new AnimationClip();
-					clip.curve = new AnimationCurve(keys.ToArray());
+					if (keys.Count > 0) clip.curve = new AnimationCurve(keys.ToArray());
 					asset = clip;
 					break;
 			}

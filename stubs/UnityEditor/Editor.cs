@@ -184,6 +184,7 @@ namespace UnityEditor
 	{
 		public static AnimationClipCurveData[] GetAllCurves(AnimationClip clip)
 		{
+			if (clip.curve == null) return new AnimationClipCurveData[0];
 			AnimationClipCurveData data = new AnimationClipCurveData();
 			data.curve = clip.curve;
 			return new AnimationClipCurveData[] { data };

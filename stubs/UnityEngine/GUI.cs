@@ -44,6 +44,8 @@ namespace UnityEngine
 		public bool wordWrap;
 		public GUIStyleState active = new GUIStyleState(), onActive = new GUIStyleState(), onHover = new GUIStyleState();
 		public static GUIStyle none { get { return new GUIStyle(); } }
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { wordWrap = other.wordWrap; active.textColor = other.active.textColor; onActive.textColor = other.onActive.textColor; onHover.textColor = other.onHover.textColor; }
 		public void Draw(Rect position, Texture image, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { }
 	}
 
@@ -118,6 +120,7 @@ namespace UnityEngine
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return Toggle(value, new GUIContent(text), options); }
 		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return StandIn.Field("Toggle", content, value, StandIn.ParseBool, null, options); }
 		public static string TextArea(string text, params GUILayoutOption[] options) { return StandIn.Field("TextArea", null, text, s => s.Replace("\\n", "\n"), null, options); }
+		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return TextArea(text, options); }
 		public static int SelectionGrid(int selected, GUIContent[] contents, int xCount, GUIStyle style, params GUILayoutOption[] options)
 		{
 			string[] names = Array.ConvertAll(contents, c => c.text);

@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine API (UnityEngine): Transform with real position, rotation and scale math.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component
+	public class Transform : Component, IEnumerable
 	{
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
@@ -67,6 +68,7 @@ namespace UnityEngine
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
