@@ -131,8 +131,7 @@ public partial class InterpolatorEditor : Editor
         {
             if (_targetObject.sourceClip != oldClip)
             {
-                AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(_targetObject.sourceClip);
-                _targetObject.curve = curves.Length > 0 ? curves[0].curve : null;
+                _targetObject.curve = FirstCurve(_targetObject.sourceClip);
             }
         }
         GUILayout.EndHorizontal();
@@ -260,8 +259,7 @@ public partial class InterpolatorEditor : Editor
         // selected, so clip edits reach the component.
         if (_targetObject.sourceClip != null)
         {
-            AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(_targetObject.sourceClip);
-            _targetObject.curve = curves.Length > 0 ? curves[0].curve : null;
+            _targetObject.curve = FirstCurve(_targetObject.sourceClip);
         }
     }
 
@@ -338,8 +336,7 @@ public partial class InterpolatorEditor : Editor
             component.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
 
         // Refreshes the curve from the clip on each call; sourceClip must be set.
-        AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(_targetObject.sourceClip);
-        _targetObject.curve = curves.Length > 0 ? curves[0].curve : null;
+        _targetObject.curve = FirstCurve(_targetObject.sourceClip);
 
         foreach (FieldInfo field in fields)
         {

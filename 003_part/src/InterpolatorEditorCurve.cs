@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEditor;
 using System.Collections.Generic;
 
 /// <summary>
@@ -10,6 +11,15 @@ public partial class InterpolatorEditor
 	{
 		_fieldContentList = new List<GUIContent>();
 		_curvePointsCount = 64;
+	}
+
+	/// <summary>
+	/// The clip's first curve, or none while the clip has no curves.
+	/// </summary>
+	static AnimationCurve FirstCurve(AnimationClip clip)
+	{
+		AnimationClipCurveData[] curves = AnimationUtility.GetAllCurves(clip);
+		return curves.Length > 0 ? curves[0].curve : null;
 	}
 
 	/// <summary>

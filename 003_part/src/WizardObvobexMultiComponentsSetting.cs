@@ -448,8 +448,7 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 	   		foreach (Transform child in obj.transform)
 	   		{
 	   			// Add new container for childs
-	   			if (child.gameObject != obj)
-	   				_childrens.Add(new Container(child.gameObject, findChildrens, stepRight + 10));
+	   			_childrens.Add(new Container(child.gameObject, findChildrens, stepRight + 10));
 	   		}
 	   	}
 		
