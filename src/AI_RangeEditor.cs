@@ -132,9 +132,9 @@ public class AI_RangeEditor: Editor
 			GUILayout.EndHorizontal ();
 			
 			// angle
-			float markerRadius = _target.markersComponents [i].angleView;
+			float markerAngle = _target.markersComponents [i].angleView;
 			_target.markersComponents [i].angleView = EditorGUILayout.Slider (_target.markersComponents [i].angleView, 1f, 360f, GUILayout.Width (256f));
-			if (_target.markersComponents [i].angleView != markerRadius) {
+			if (_target.markersComponents [i].angleView != markerAngle) {
 				_changed = true;
 				EditorUtility.SetDirty (_target.markersComponents [i].gameObject);
 			}

@@ -67,9 +67,9 @@ public class AntaresAddonEditor : UnityEditor.Editor
             //multilined textArea
             targetObject.descriptionScroll = EditorGUILayout.BeginScrollView(targetObject.descriptionScroll, true, true, GUILayout.Height(256f));
             string previousText = targetObject.objectDescription;
-            GUIStyle areStyle = new GUIStyle(EditorStyles.textField);
-            areStyle.wordWrap = true;
-            targetObject.objectDescription = GUILayout.TextArea(targetObject.objectDescription, areStyle, GUILayout.ExpandWidth(true), GUILayout.ExpandHeight(true));
+            GUIStyle areaStyle = new GUIStyle(EditorStyles.textField);
+            areaStyle.wordWrap = true;
+            targetObject.objectDescription = GUILayout.TextArea(targetObject.objectDescription, areaStyle, GUILayout.ExpandWidth(true), GUILayout.ExpandHeight(true));
             if (previousText != targetObject.objectDescription)
             {
                 update = true;
@@ -107,9 +107,9 @@ public class AntaresAddonEditor : UnityEditor.Editor
 
         EditorGUILayout.BeginHorizontal();
         
-        string ptt = tagToAdd;
+        string previousTag = tagToAdd;
         tagToAdd = EditorGUILayout.TagField(tagToAdd, GUILayout.Width(128f));
-        if (tagToAdd != ptt && tagToAdd != "Untagged" && tagToAdd != "")
+        if (tagToAdd != previousTag && tagToAdd != "Untagged" && tagToAdd != "")
         {
             addTag = true;
         }

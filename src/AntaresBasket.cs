@@ -13,7 +13,7 @@ public class AntaresBasket : EditorWindow
     private static AntaresBasket       window;
 
     private static int                  currentButton   = 0;
-    private static int                  bcount          = 8;
+    private static int                  buttonsCount          = 8;
     private bool                        completeAssets; //Complete assets
     private bool                        deterministicAssetBundle=false; // Deterministic assets - same asset build = first build
 
@@ -24,7 +24,7 @@ public class AntaresBasket : EditorWindow
     private static Dictionary<GameObject,Texture> listPrefabs       = new Dictionary<GameObject,Texture>();
     private static Dictionary<Material,Texture> listMat             = new Dictionary<Material,Texture>();
     private static Dictionary<MonoScript,Texture> listScript        = new Dictionary<MonoScript, Texture>();
-    private static Dictionary<Texture2D,Texture> listTextere        = new Dictionary<Texture2D,Texture>();
+    private static Dictionary<Texture2D,Texture> listTexture        = new Dictionary<Texture2D,Texture>();
     private static List< Color> listColor                        = new List<Color>();
     private static Dictionary<AudioClip,Texture> listAudio          = new Dictionary<AudioClip, Texture>();
     private static Dictionary<UnityEngine.Object, Texture> listToExport = new Dictionary<UnityEngine.Object, Texture>();
@@ -50,7 +50,7 @@ public class AntaresBasket : EditorWindow
         window.Show();
         window.ShowUtility();
 
-        buttonsContent          = new GUIContent[bcount];
+        buttonsContent          = new GUIContent[buttonsCount];
         buttonsContent[0]       = new GUIContent("GameObject", "");
         buttonsContent[1]       = new GUIContent("Script", "");
         buttonsContent[2]       = new GUIContent("Prefab", "");
@@ -97,7 +97,7 @@ public class AntaresBasket : EditorWindow
         toDragCandidate             = null;
 
         EditorGUILayout.Separator       ();
-        currentButton                   = GUILayout.SelectionGrid( currentButton, buttonsContent, bcount, buttonsStyle );        
+        currentButton                   = GUILayout.SelectionGrid( currentButton, buttonsContent, buttonsCount, buttonsStyle );        
         toRemove                        = null;
         
         EditorGUILayout.Separator();
@@ -215,9 +215,9 @@ public class AntaresBasket : EditorWindow
                         {
                             if (DragAndDrop.objectReferences[i].GetType() == typeTexture)
                             {
-                                if (!listTextere.ContainsKey((Texture2D)DragAndDrop.objectReferences[i]))
+                                if (!listTexture.ContainsKey((Texture2D)DragAndDrop.objectReferences[i]))
                                     {
-                                        listTextere.Add((Texture2D)DragAndDrop.objectReferences[i], EditorUtility.GetMiniThumbnail(DragAndDrop.objectReferences[i]));
+                                        listTexture.Add((Texture2D)DragAndDrop.objectReferences[i], EditorUtility.GetMiniThumbnail(DragAndDrop.objectReferences[i]));
                                         cnt++;
                                     }
                             }
@@ -553,10 +553,10 @@ public class AntaresBasket : EditorWindow
 
     private void ShowTextures()
     {
-        int l                       = listTextere.Count;
+        int l                       = listTexture.Count;
         Texture2D[] tex             = new Texture2D [l];
 
-        listTextere                 .Keys.CopyTo(tex, 0);
+        listTexture                 .Keys.CopyTo(tex, 0);
 
         scrollTextures              = GUILayout.BeginScrollView (scrollTextures, false, false); 
         
@@ -581,7 +581,7 @@ public class AntaresBasket : EditorWindow
 
         if (toRemove != null)
         {
-            listTextere.Remove((Texture2D)toRemove);
+            listTexture.Remove((Texture2D)toRemove);
         }
     }
 

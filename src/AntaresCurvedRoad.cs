@@ -102,10 +102,10 @@ public class AntaresCurvedRoad : UnityEditor.Editor
 
         EditorGUILayout.BeginHorizontal();
         //layer
-        int lay = targetObject.raycastLayer;
+        int raycastLayerPrev = targetObject.raycastLayer;
         GUILayout.Label(new GUIContent("Raycast Layer : ", "Select your Terrain layer"));
         targetObject.raycastLayer = EditorGUILayout.LayerField(targetObject.raycastLayer, GUILayout.Width(200f));
-        if (targetObject.raycastLayer != lay)
+        if (targetObject.raycastLayer != raycastLayerPrev)
         {
             roadNeedUpdate = true;
         }
@@ -113,10 +113,10 @@ public class AntaresCurvedRoad : UnityEditor.Editor
 
         EditorGUILayout.BeginHorizontal();
         //material
-        Material ma = targetObject.roadMaterial;
+        Material roadMaterialPrev = targetObject.roadMaterial;
         GUILayout.Label(new GUIContent("Road Material : ", "Material of the road mesh"));
         targetObject.roadMaterial = EditorGUILayout.ObjectField(targetObject.roadMaterial, typeof(Material), GUILayout.Width(200f)) as Material;
-        if (targetObject.roadMaterial != ma)
+        if (targetObject.roadMaterial != roadMaterialPrev)
         {
             roadNeedUpdate = true;
         }
@@ -132,10 +132,10 @@ public class AntaresCurvedRoad : UnityEditor.Editor
             roadNeedUpdate = true;
         }
 
-        roadWidthPrev = targetObject.yShift;
+        float yShiftPrev = targetObject.yShift;
         GUILayout.Label(new GUIContent("Y Shift : ", "The height of a roadbed from an terrain surface"));
         targetObject.yShift = EditorGUILayout.FloatField(targetObject.yShift, GUILayout.Width(64f));
-        if (roadWidthPrev != targetObject.yShift)
+        if (yShiftPrev != targetObject.yShift)
         {
             roadNeedUpdate = true;
         }

@@ -13,7 +13,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 	private static GUIContent[] iconHolder = null;
 
 	// MonoScript section
-	private static bool monoScriptLastUpdateTime = false;
+	private static bool monoScriptListUpdated = false;
 	private static MonoScript[] monoScriptHolder;
 	private static MonoScript monoScriptLastSelected = null;
 	private static GUIContent monoScriptLastSelectedContent = null;
@@ -57,7 +57,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 		} catch (Exception e) { Debug.Log(e); }
 	}
 	private void GetObjectWithScriptTab() {
-		int colelftWidth = 400;
+		int colLeftWidth = 400;
 		int buttonWidth = 64;
 		int objCount;
 		Type typeOfObject = typeof( MonoScript );
@@ -65,17 +65,17 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 		GUILayout.BeginHorizontal();
 			if (GUILayout.Button( Lang( "Refresh" ), GUILayout.Width( buttonWidth ))){
 			  // refresh mode
-			  monoScriptLastUpdateTime = false;
+			  monoScriptListUpdated = false;
 			}
 			GUILayout.BeginHorizontal( GUILayout.Width( 128 ));
 			GUILayout.Space(5);
 			monoScriptCS = GUILayout.Toggle( monoScriptCS, "*.cs" );
-			if (GUI.changed) monoScriptLastUpdateTime = false;
+			if (GUI.changed) monoScriptListUpdated = false;
 			monoScriptJS = GUILayout.Toggle( monoScriptJS, "*.js" );
-			if (GUI.changed) monoScriptLastUpdateTime = false;
+			if (GUI.changed) monoScriptListUpdated = false;
 			GUILayout.Space( 15 );
 			monoScriptIgnoreAntares = GUILayout.Toggle( monoScriptIgnoreAntares, Lang("Ignore Antares Scripts") );
-			if (GUI.changed) monoScriptLastUpdateTime = false;
+			if (GUI.changed) monoScriptListUpdated = false;
 			GUILayout.EndHorizontal();
 			GUILayout.Space( 25 );
 			bool grabScriptInfo = false;
@@ -83,7 +83,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 				GUILayout.Space( -70 );
 				monoScriptLastSelected = EditorGUILayout.ObjectField( monoScriptLastSelectedContent, monoScriptLastSelected, typeOfObject, GUILayout.Width( 256 ), GUILayout.Height( 20 )) as MonoScript;
 				if (GUI.changed && monoScriptLastSelected != null) {
-					monoScriptLastUpdateTime = false;
+					monoScriptListUpdated = false;
 					grabScriptInfo = true;
                     monoScriptCurrentLineCount = ProcessFile(AssetDatabase.GetAssetPath(monoScriptLastSelected.GetInstanceID()));
 				}
@@ -91,7 +91,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			}
 		GUILayout.EndHorizontal();
 		GUILayout.Space( 5 );
-		if (monoScriptLastUpdateTime==false) {
+		if (monoScriptListUpdated==false) {
 			// refresh mode
 			if (monoScriptCS && monoScriptJS) {
 				// test Find Both
@@ -129,7 +129,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
                 }
             }
 			// update gui content
-			monoScriptLastUpdateTime = true;
+			monoScriptListUpdated = true;
 			// update icons
 			int monoScriptHolderC = monoScriptHolder.Length;
 			iconHolder = new GUIContent[ monoScriptHolderC ];
@@ -139,9 +139,9 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 		}
 		EditorGUILayout.BeginHorizontal();
 		// left field
-		scrolls[ "1-1" ] = EditorGUILayout.BeginScrollView( (Vector2)scrolls[ "1-1" ], false, false, genericEditorSkin.horizontalScrollbar, genericEditorSkin.verticalScrollbar, genericEditorSkin.box, GUILayout.Width( colelftWidth ));
+		scrolls[ "1-1" ] = EditorGUILayout.BeginScrollView( (Vector2)scrolls[ "1-1" ], false, false, genericEditorSkin.horizontalScrollbar, genericEditorSkin.verticalScrollbar, genericEditorSkin.box, GUILayout.Width( colLeftWidth ));
 		objCount = monoScriptHolder.Length;
-		Color whiteCoolor = GUI.color;
+		Color whiteColor = GUI.color;
 		for (int i = 0; i < objCount; i++) {
 			EditorGUILayout.BeginHorizontal();
 			GUILayout.Space( -80 );
@@ -156,7 +156,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 				monoScriptLastSelected = found;
 				monoScriptLastSelectedContent = iconHolder[i];
 				if (found == null) {
-					monoScriptLastUpdateTime = false;
+					monoScriptListUpdated = false;
 					EditorGUILayout.EndHorizontal();
 					EditorGUILayout.EndScrollView();
 					EditorGUILayout.EndHorizontal();
@@ -178,7 +178,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 					monoScriptParents[j] = o.gameObject;
 				}
 			}
-			GUI.color = whiteCoolor;
+			GUI.color = whiteColor;
 			EditorGUILayout.EndHorizontal();
 		}
 		GUILayout.Label( Lang( "Total C# lines count : " ) + totalSharpLinesCount );

@@ -27,7 +27,7 @@ public class AntaresEdWindow : EditorWindow
 	
 	protected string[] languages 			= new string[]{"English", "Русский"};
 	protected static bool initDone 			= false;
-	public static Hashtable textElements0 	= new Hashtable();
+	public static Hashtable textElements 	= new Hashtable();
 	private static string[] editOptionsEng 	= new string[3];
 	private static string[] editOptionsRus 	= new string[3];
 	public static Hashtable scrolls 		= new Hashtable();
@@ -43,15 +43,15 @@ public class AntaresEdWindow : EditorWindow
 	private static Texture jSTex			= null;
 	private static string lastSavedFolder			= "";
 		
-	public Hashtable TextElements0
+	public Hashtable TextElements
 	{
 		get
 		{
-			return textElements0;
+			return textElements;
 		}
 		set
 		{
-			textElements0 = value;
+			textElements = value;
 		}
 	}
 
@@ -81,48 +81,48 @@ public class AntaresEdWindow : EditorWindow
 		
 		
 		/* Fill Text	*/
-		textElements0.Add( "Antares Project Browser",			"Проект Антарес"					);
-		textElements0.Add( "Assets",							"Ассеты"							);
-		textElements0.Add( "All Objects",						"Все Объекты"						);
-		textElements0.Add( "search",							"искать"							);
-		textElements0.Add( "chosen",							"выбран"							);
-		textElements0.Add( "Close",								"Закрыть"							);
+		textElements.Add( "Antares Project Browser",			"Проект Антарес"					);
+		textElements.Add( "Assets",							"Ассеты"							);
+		textElements.Add( "All Objects",						"Все Объекты"						);
+		textElements.Add( "search",							"искать"							);
+		textElements.Add( "chosen",							"выбран"							);
+		textElements.Add( "Close",								"Закрыть"							);
 		
-		textElements0.Add( "Total C# lines count : ",			"Строк в C# скриптах : "			);
-		textElements0.Add( "Total JavaScript lines count : ",	"Строк в JavaScript скриптах : "	);
-		textElements0.Add( "Total scripts lines count : ",		"Всего строк в скриптах : "			);
+		textElements.Add( "Total C# lines count : ",			"Строк в C# скриптах : "			);
+		textElements.Add( "Total JavaScript lines count : ",	"Строк в JavaScript скриптах : "	);
+		textElements.Add( "Total scripts lines count : ",		"Всего строк в скриптах : "			);
 		
-		textElements0.Add( "Total Objects Found : ", 			"Найдено объектов : "				);
-		textElements0.Add( "Total scripts count : ", 			"Всего скриптов : "					);
-		textElements0.Add( "Total Textures in Project : ",		"Всего Текстур в Проекте : "		);	
+		textElements.Add( "Total Objects Found : ", 			"Найдено объектов : "				);
+		textElements.Add( "Total scripts count : ", 			"Всего скриптов : "					);
+		textElements.Add( "Total Textures in Project : ",		"Всего Текстур в Проекте : "		);	
 		
-		textElements0.Add( "Textures|Materials", 				"Текстуры|Материалы"				);
-		textElements0.Add( "Textures", 							"Текстуры"							);
-		textElements0.Add( "Select All", 						"Выбрать всё"						);
-		textElements0.Add( "Scripts", 							"Скрипты"							);
-		textElements0.Add( "Refresh", 							"Обновить"							);
-		textElements0.Add( "Reserved", 							"Резерв"							);
+		textElements.Add( "Textures|Materials", 				"Текстуры|Материалы"				);
+		textElements.Add( "Textures", 							"Текстуры"							);
+		textElements.Add( "Select All", 						"Выбрать всё"						);
+		textElements.Add( "Scripts", 							"Скрипты"							);
+		textElements.Add( "Refresh", 							"Обновить"							);
+		textElements.Add( "Reserved", 							"Резерв"							);
 		
-		textElements0.Add( "Ignore Antares Scripts", 			"Без скриптов Антареса"				);
-		textElements0.Add( "Lines Count : ",					"Строк в скрипте :"					);
+		textElements.Add( "Ignore Antares Scripts", 			"Без скриптов Антареса"				);
+		textElements.Add( "Lines Count : ",					"Строк в скрипте :"					);
 		
-		textElements0.Add( "", 									""									);
-		textElements0.Add( "Language", 							"Язык"								);
-		textElements0.Add( "Models", 							"Модели"							);
-		textElements0.Add( "Materials", 						"Материалы"							);
-		textElements0.Add( "Exit", 								"Выход"								);
-		textElements0.Add( "Events", 							"События"							);
-		textElements0.Add( "Edit", 								"Изменить"							);
+		textElements.Add( "", 									""									);
+		textElements.Add( "Language", 							"Язык"								);
+		textElements.Add( "Models", 							"Модели"							);
+		textElements.Add( "Materials", 						"Материалы"							);
+		textElements.Add( "Exit", 								"Выход"								);
+		textElements.Add( "Events", 							"События"							);
+		textElements.Add( "Edit", 								"Изменить"							);
 		
-		textElements0.Add( "Export Assets",						"Экспорт"							);
-		textElements0.Add( "Export To Bundle", 					"Экспорт в .unity3d"				);
+		textElements.Add( "Export Assets",						"Экспорт"							);
+		textElements.Add( "Export To Bundle", 					"Экспорт в .unity3d"				);
 		
-		textElements0.Add( "Prefabs", 							"Префабы"							);
-		textElements0.Add( "Objects Selected : ", 				"Выбрано объектов : "				);
-		textElements0.Add( "Objects", 							"объектов"							);
+		textElements.Add( "Prefabs", 							"Префабы"							);
+		textElements.Add( "Objects Selected : ", 				"Выбрано объектов : "				);
+		textElements.Add( "Objects", 							"объектов"							);
 		
-		textElements0.Add( "Find Assets", 						"Найти Ассеты"						);
-		textElements0.Add( "Donate", 							"Помочь Проекту"					);
+		textElements.Add( "Find Assets", 						"Найти Ассеты"						);
+		textElements.Add( "Donate", 							"Помочь Проекту"					);
 		
 		
 		if (EditorPrefs.HasKey("Antares : Selected Language"))
@@ -165,7 +165,7 @@ public class AntaresEdWindow : EditorWindow
 		if (languageSelected == 0)
 			return key;
 		
-		return (string) textElements0[key];
+		return (string) textElements[key];
 	}
 	
 	public int DrawUpSideBar()
@@ -293,7 +293,7 @@ public class AntaresEdWindow : EditorWindow
 	public ArrayList Search( string fileMask )
 	{
 		ArrayList arrayList = new ArrayList();
-		int hashCount = Application.dataPath.Length - 6;
+		int prefixLength = Application.dataPath.Length - 6;
 		
 		System.Type tMonoScript = null;
 		if (fileMask == "*.cs")
@@ -312,7 +312,7 @@ public class AntaresEdWindow : EditorWindow
 		foreach (FileInfo file in fileInfo)
 		{
 			string path = file.ToString();
-			arrayList.Add( AssetDatabase.LoadAssetAtPath( path.Remove( 0, hashCount ), tMonoScript ) );
+			arrayList.Add( AssetDatabase.LoadAssetAtPath( path.Remove( 0, prefixLength ), tMonoScript ) );
 			ProcessStatistic(fileMask, path );
 		}
 		
@@ -393,7 +393,7 @@ public class AntaresEdWindow : EditorWindow
 	
 	public Hashtable FindObjects( List<string> fileExtansion, ref int objectsCount )
 	{
-		int hashCount = Application.dataPath.Length + 1;
+		int prefixLength = Application.dataPath.Length + 1;
 		Hashtable returnList = new Hashtable();
 		
 		FileInfo[] fileInfo;
@@ -411,16 +411,16 @@ public class AntaresEdWindow : EditorWindow
 			int fileCount = fileInfo.Length;
 			List<AntaresEdMainWindow.ExportedOptions> curList = new List<AntaresEdMainWindow.ExportedOptions>();
 			
-			for (int i2 = 0; i2 < fileCount; i2++)
+			for (int i = 0; i < fileCount; i++)
 			{
-				string extName = ((FileSystemInfo)fileInfo[i2]).Extension.ToLower();
+				string extName = ((FileSystemInfo)fileInfo[i]).Extension.ToLower();
 				if (!fileExtansion.Contains( "*" + extName  ))
 				{
 					continue;
 				}
 
 				AntaresEdMainWindow.ExportedOptions asset = new AntaresEdMainWindow.ExportedOptions();
-				asset.path = fileInfo[i2].ToString().Remove( 0, hashCount );
+				asset.path = fileInfo[i].ToString().Remove( 0, prefixLength );
 				
 				asset.obj = AssetDatabase.LoadMainAssetAtPath( "Assets/" + asset.path );
 				if (asset.obj != null)
@@ -642,7 +642,7 @@ public class AntaresEdWindow : EditorWindow
 	public ArrayList Search(string fileMask, bool ignoreAntaresScripts)
 	{
 		ArrayList arrayList = new ArrayList();
-		int hashCount = Application.dataPath.Length - 6;
+		int prefixLength = Application.dataPath.Length - 6;
 		
 		FileInfo[] fileInfo = new DirectoryInfo( Application.dataPath ).GetFiles(fileMask, SearchOption.AllDirectories);
 		
@@ -662,14 +662,14 @@ public class AntaresEdWindow : EditorWindow
 			string path = file.ToString();
 			if (!ignoreAntaresScripts)
 			{
-				arrayList.Add( AssetDatabase.LoadAssetAtPath( path.Remove( 0, hashCount ), tMonoScript ) );	
+				arrayList.Add( AssetDatabase.LoadAssetAtPath( path.Remove( 0, prefixLength ), tMonoScript ) );	
 				ProcessStatistic(fileMask, path );
 			}
 			else
 			{
 				if (!file.ToString().Contains("Antares"))
 				{
-					arrayList.Add( AssetDatabase.LoadAssetAtPath( path.Remove( 0, hashCount ), tMonoScript ) );	
+					arrayList.Add( AssetDatabase.LoadAssetAtPath( path.Remove( 0, prefixLength ), tMonoScript ) );	
 					ProcessStatistic(fileMask, path );
 				}
 			}

@@ -128,10 +128,10 @@ public class CsBipedEditor : Editor
 
 		// Hand buttons share a row 107 px below the image top, 45 px and 279 px from its left
 		// edge.
-		float vertical = point.y + 107;
+		float handsY = point.y + 107;
 		if( targetObject.handRight != null)
 		{
-			Rect buttonRect = new Rect( point.x + 45, vertical, 15, 15);
+			Rect buttonRect = new Rect( point.x + 45, handsY, 15, 15);
 			if( GUI.Button( buttonRect, new GUIContent( ":", "Right Hand")))
 			{
 				EditorGUIUtility.PingObject( targetObject.handRight.gameObject);
@@ -140,7 +140,7 @@ public class CsBipedEditor : Editor
 
 		if( targetObject.handLeft != null)
 		{
-			Rect buttonRect = new Rect( point.x + 279, vertical, 15, 15);
+			Rect buttonRect = new Rect( point.x + 279, handsY, 15, 15);
 			if( GUI.Button( buttonRect, new GUIContent( ":", "Left Hand")))
 			{
 				EditorGUIUtility.PingObject( targetObject.handLeft.gameObject);
@@ -149,10 +149,10 @@ public class CsBipedEditor : Editor
 
 		// Works out to position.y + 367, while the image spans position.y + 64 to position.y +
 		// 405, so the foot buttons sit 38 px above its bottom edge.
-		float horizontal = (position.y + h - 10) + 36;
+		float feetY = (position.y + h - 10) + 36;
 		if( targetObject.footRight != null)
 		{
-			Rect buttonRect = new Rect( middle - 80, horizontal, 15, 15);
+			Rect buttonRect = new Rect( middle - 80, feetY, 15, 15);
 			if( GUI.Button( buttonRect, new GUIContent( ".", "Right Foot")))
 			{
 				EditorGUIUtility.PingObject( targetObject.footRight.gameObject);
@@ -160,7 +160,7 @@ public class CsBipedEditor : Editor
 		}
 		if( targetObject.footLeft != null)
 		{
-			Rect buttonRect = new Rect( middle + 74, horizontal, 15, 15);
+			Rect buttonRect = new Rect( middle + 74, feetY, 15, 15);
 			if( GUI.Button( buttonRect, new GUIContent( ".", "Left Foot")))
 			{
 				EditorGUIUtility.PingObject( targetObject.footLeft.gameObject);

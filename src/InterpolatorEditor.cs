@@ -36,11 +36,11 @@ public partial class InterpolatorEditor : Editor
     bool _apply;
     Camera _handleCamera;
     /// <summary>
-    /// _handleRect is captured at the start of each inspector pass; _handleRect0 keeps the last one
+    /// _handleRect is captured at the start of each inspector pass; _lastHandleRect keeps the last one
     /// with a usable width, for passes where layout returns a placeholder.
     /// </summary>
     Rect _handleRect;
-    Rect _handleRect0;
+    Rect _lastHandleRect;
     bool _handleGUIOn;
     /// <summary>
     /// True only after DrawCurve has opened a Handles GUI area this pass, telling OnInspectorGUI to
@@ -137,8 +137,8 @@ public partial class InterpolatorEditor : Editor
         GUILayout.EndHorizontal();
 
         // Holds the target from before this pass so a change can be detected after the object
-        // field; it hides Editor.target inside this method.
-        Component target = _targetObject.target;
+        // field.
+        Component oldTarget = _targetObject.target;
         if (_targetObject.target == null)
         {
             _targetObject.fieldName = "";
@@ -177,7 +177,7 @@ public partial class InterpolatorEditor : Editor
         // GameObject. FindTarget then replaces target with the last component holding a matching
         // field, so the next pass does not rescan; with no match, target stays the Transform and
         // fieldName stays empty.
-        if (target != _targetObject.target)
+        if (oldTarget != _targetObject.target)
         {
             if (_targetObject.target != null)
             {
@@ -289,10 +289,10 @@ public partial class InterpolatorEditor : Editor
 
             Rect r = _handleRect;
             // During a Layout event GetLastRect returns a 1×1 placeholder, so the last real rect
-            // stored in _handleRect0 is used.
+            // stored in _lastHandleRect is used.
             if (_handleRect.width == 1.0f || _handleRect.height == 0)
             {
-                r = _handleRect0;
+                r = _lastHandleRect;
             }
 
             // Graph starts 100 px below the captured rect, as wide as it and half as tall: width
@@ -307,7 +307,7 @@ public partial class InterpolatorEditor : Editor
             Handles.DrawAAPolyLine(_curvePoints);
             if (_handleRect.width != 1.0f)
             {
-                _handleRect0 = _handleRect;
+                _lastHandleRect = _handleRect;
             }
             DestroyImmediate(_handleCamera.gameObject);
         }
@@ -319,7 +319,7 @@ public partial class InterpolatorEditor : Editor
         _handleGUIOn = true;
         // The area starts just under the graph: with y 20 and width 300 it begins at 20 + 100 +
         // 150 = 270 and is 180 px tall.
-        Rect rect = new Rect(0, _handleRect0.y + 100 + _handleRect0.width * 0.5f, _handleRect0.width, 180);
+        Rect rect = new Rect(0, _lastHandleRect.y + 100 + _lastHandleRect.width * 0.5f, _lastHandleRect.width, 180);
         Handles.BeginGUI(rect);
     }
 

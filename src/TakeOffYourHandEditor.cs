@@ -10,12 +10,12 @@ public class TakeOffYourHandEditor :MonoBehaviour{
 				Selection.activeGameObject.AddComponent(typeof(TakeYourHandOFF));
 			}
 			else {
-				TakeYourHandOFF ff=(TakeYourHandOFF)Selection.activeGameObject.GetComponent(typeof(TakeYourHandOFF));
+				TakeYourHandOFF freezer=(TakeYourHandOFF)Selection.activeGameObject.GetComponent(typeof(TakeYourHandOFF));
 				
 				if (Selection.activeGameObject.hideFlags==HideFlags.HideInHierarchy) {
-					ff.RestoreEditing();
+					freezer.RestoreEditing();
 				} else {
-					ff.Reset();
+					freezer.Reset();
 				}
 				
 			}
@@ -29,12 +29,12 @@ public class TakeOffYourHandEditor :MonoBehaviour{
 				Selection.activeGameObject.AddComponent(typeof(TakeYourHandOFF));
 			}
 			else {
-				TakeYourHandOFF ff=(TakeYourHandOFF)Selection.activeGameObject.GetComponent(typeof(TakeYourHandOFF));
+				TakeYourHandOFF freezer=(TakeYourHandOFF)Selection.activeGameObject.GetComponent(typeof(TakeYourHandOFF));
 				
 				if (Selection.activeGameObject.hideFlags==HideFlags.HideInHierarchy) {
-					ff.RestoreEditing();
+					freezer.RestoreEditing();
 				} else {
-					ff.Reset();
+					freezer.Reset();
 				}
 				
 			}

@@ -35,7 +35,7 @@ public class WizardAntaresAbout : EditorWindow
 	/// never reset, so each is made at most once even if loading failed.
 	/// </summary>
 	static WWW _localVersion;
-	static WWW _www;
+	static WWW _serverVersion;
 
 	public static void CreateWindow()
 	{
@@ -129,11 +129,11 @@ public class WizardAntaresAbout : EditorWindow
 	{
 		// Returns an empty string until the local request finishes; OnGUI calls this on every
 		// pass, so a later pass shows the value.
-		TestCore();
+		CheckVersion();
 		return currentVersion;
 	}
 
-	static void TestCore()
+	static void CheckVersion()
 	{
         // Reads AntaresVersion.txt from the Antares folder under the project's data path.
         if (_localVersion == null)
@@ -148,17 +148,17 @@ public class WizardAntaresAbout : EditorWindow
 
 	    // On error currentVersion stays empty and the remote query goes out with an empty vers
 	    // value.
-	    if (_www == null)
+	    if (_serverVersion == null)
 	    {
 	        if (string.IsNullOrEmpty(_localVersion.error))
 	        {
 	            currentVersion = _localVersion.data;
 	        }
-	        _www = new WWW("http://antares-updates.example/ANTARES/AntaresVersion.php?vers=" + currentVersion);
+	        _serverVersion = new WWW("http://antares-updates.example/ANTARES/AntaresVersion.php?vers=" + currentVersion);
 	    }
-	    if (_www.isDone && string.IsNullOrEmpty(_www.error))
+	    if (_serverVersion.isDone && string.IsNullOrEmpty(_serverVersion.error))
 	    {
-	        newVersion = _www.data;
+	        newVersion = _serverVersion.data;
 	        // "ok" means no newer version, so it is cleared and no update button is shown.
 	        if (newVersion == "ok")
 	        {

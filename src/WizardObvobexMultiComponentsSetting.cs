@@ -484,11 +484,11 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 					exists = obj.AddComponent(component.GetType());
 				
 				// Create serrialized property
-				SerializedObject _compareTo = new SerializedObject(exists);
+				SerializedObject _serializedTarget = new SerializedObject(exists);
 				// The SerializedObject is refreshed before the reflection writes and applied after
 				// them; the values themselves are set directly through FieldInfo and PropertyInfo
 				// on the target.
-				_compareTo.Update();
+				_serializedTarget.Update();
 				
 				foreach(var field in WizardObvobexMultiComponentsSetting.Fields)
 				{
@@ -522,7 +522,7 @@ public class WizardObvobexMultiComponentsSetting : ScriptableWizard
 					}
 				}										
 				
-				_compareTo.ApplyModifiedProperties();
+				_serializedTarget.ApplyModifiedProperties();
 				// Marking the GameObject dirty tells the editor it has changed, so the edit is
 				// saved with the scene.
 				EditorUtility.SetDirty(obj);							
