@@ -13,8 +13,7 @@ public class AntaresAddonContEditor : UnityEditor.Editor
 
     void OnEnable()
     {
-        AntaresAddonController trg = target as AntaresAddonController;
-        controller = trg;
+        controller = target as AntaresAddonController;
         serializedObj = new SerializedObject(target);
     }
 

@@ -75,9 +75,6 @@ public class AntaresBasket : EditorWindow
         {
             if (AntaresGameObjectCustom.Routines.imageBackground != null)
             {
-                float wb                   = AntaresGameObjectCustom.Routines.imageBackground.width;
-                float hb                   = AntaresGameObjectCustom.Routines.imageBackground.height;
-
                 GUI.enabled                = false;
                 GUIStyle gs                = GUIStyle.none;
 
@@ -384,19 +381,19 @@ public class AntaresBasket : EditorWindow
                 toRemove                            = tex[i];   
             }
 
-            bool m = listToExportMainAsset[(UnityEngine.Object)tex[i]];
-            listToExportMainAsset[(UnityEngine.Object)tex[i]] = GUILayout.Toggle(listToExportMainAsset[(UnityEngine.Object)tex[i]], "Main Asset");
+            bool m = listToExportMainAsset[tex[i]];
+            listToExportMainAsset[tex[i]] = GUILayout.Toggle(listToExportMainAsset[tex[i]], "Main Asset");
 
-            if (m != listToExportMainAsset[(UnityEngine.Object)tex[i]])
+            if (m != listToExportMainAsset[tex[i]])
             {
-                if (!m) mainAsset = (UnityEngine.Object)tex[i];
+                if (!m) mainAsset = tex[i];
                 else mainAsset = null;
 
                 int cnt = 0;
 
                 for (int j = 0; j < l; j++)
                 {
-                    if (listToExportMainAsset[(UnityEngine.Object)tex[j]]) cnt++;
+                    if (listToExportMainAsset[tex[j]]) cnt++;
                 }
 
                 if (cnt > 1)
@@ -424,8 +421,6 @@ public class AntaresBasket : EditorWindow
 
     private void Export()
     {
-        string path         = lastSavedFolder;
-        if (lastSavedFolder == "") path = Application.dataPath;
         string message      = "";
 
         switch (Application.systemLanguage)
@@ -438,7 +433,6 @@ public class AntaresBasket : EditorWindow
                 break;
         }
         string folder = lastSavedFolder;
-        folder = lastSavedFolder;
         if (folder == "") folder = Application.dataPath;
         bundleName = EditorUtility.SaveFilePanel(message, folder, "Export", "unity3d");
         if (folder == "" || bundleName == "") return;

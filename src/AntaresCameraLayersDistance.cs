@@ -71,10 +71,8 @@ public class AntaresCameraLayersDistance : Editor
 			
 			if(isChanged)
 			{
-				float[] copyLayerCll = layerCull;
-
-				targetObject.layerCullDistances = copyLayerCll;
-				targetObject.camera.layerCullDistances = copyLayerCll;
+				targetObject.layerCullDistances = layerCull;
+				targetObject.camera.layerCullDistances = layerCull;
 				
 				EditorUtility.SetDirty(targetObject.gameObject);
 				

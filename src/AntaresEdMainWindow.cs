@@ -554,7 +554,6 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 	public class AssetsVar {
 		public AssetsVar() {
 			assetsTextureFieldRect = new Rect();
-			assetsTextureFieldRect = assetsTextureFieldRect;
 		}
     public enum FindAssetsMode {
 			Textures,

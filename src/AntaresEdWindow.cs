@@ -413,7 +413,7 @@ public class AntaresEdWindow : EditorWindow
 			
 			for (int i = 0; i < fileCount; i++)
 			{
-				string extName = ((FileSystemInfo)fileInfo[i]).Extension.ToLower();
+				string extName = fileInfo[i].Extension.ToLower();
 				if (!fileExtansion.Contains( "*" + extName  ))
 				{
 					continue;
@@ -437,9 +437,8 @@ public class AntaresEdWindow : EditorWindow
 								break;
 							}
 							
-							Texture cST = AssetDatabase.GetCachedIcon( "Assets/" + asset.path );
-							cSTex = cST;
-							asset.icon.image = cST;
+							cSTex = AssetDatabase.GetCachedIcon( "Assets/" + asset.path );
+							asset.icon.image = cSTex;
 							break;
 						case ".js":
 							if (jSTex != null)
@@ -448,9 +447,8 @@ public class AntaresEdWindow : EditorWindow
 								break;						
 							}
 							
-							Texture jST = AssetDatabase.GetCachedIcon( "Assets/" + asset.path );
-							jSTex = jST;
-							asset.icon.image = jST;
+							jSTex = AssetDatabase.GetCachedIcon( "Assets/" + asset.path );
+							asset.icon.image = jSTex;
 							break;
 						default:
 							asset.icon.image = AssetDatabase.GetCachedIcon( "Assets/" + asset.path );

@@ -229,9 +229,7 @@ public class AntaresGameObjectCustom : Editor
 		AntaresGameObjectCustom.Routines.ShowCredits(rect);
 		if(alpha < 1)
 		{
-			Color a = GUI.color;
-			a = new Color(a.r, GUI.color.g, GUI.color.b, alpha);
-			GUI.color = a;
+			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 			alpha += 0.01f;
 		}
 		GUIStyle addonStyle = GUIStyle.none;
@@ -671,9 +669,7 @@ public class AntaresGameObjectCustom : Editor
 		public static string donationURL = "http://shop.antares.example/index.php/en/en/component/virtuemart/?page=shop.product_details&flypage=flypage.tpl&product_id=6&category_id=29";
 		public static void GUIAlpha(float alpha)
 		{
-			Color a = GUI.color;
-			a = new Color(a.r, GUI.color.g, GUI.color.b, alpha);
-			GUI.color = a;
+			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 		}
 
 		public static string pathToImages

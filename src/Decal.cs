@@ -69,7 +69,7 @@ public static partial class AntaresDecal
 		decal.decalTransform = decal.decalGameObject.transform;
 		
 		decal.shablon = new Transform[circleCount];
-		float ang = 360.0f / (float)circleCount;
+		float ang = 360.0f / circleCount;
 		
 		for(int i = 0; i < circleCount; i++)
 		{

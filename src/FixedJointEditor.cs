@@ -14,7 +14,7 @@ public class FixedJointEditor : Editor
 		Gizmos.color = Color.green;
 		Gizmos.DrawWireSphere(pointA, 0.05f);
 		Gizmos.color = Color.white;
-		Gizmos.DrawIcon (fj.transform.position, "" + Curve.pathToGizmos + "KLIK_10.tif");
+		Gizmos.DrawIcon (fj.transform.position, Curve.pathToGizmos + "KLIK_10.tif");
 		
 		if(null == fj.connectedBody)
 			return;

@@ -14,7 +14,7 @@ public class HingeJointEditor : Editor
 		Gizmos.color = Color.green;
 		Gizmos.DrawWireSphere(pointA, 0.05f);
 		Gizmos.color = Color.white;
-		Gizmos.DrawIcon (pointA, "" + Curve.pathToGizmos + "KLIK_10.tif");
+		Gizmos.DrawIcon (pointA, Curve.pathToGizmos + "KLIK_10.tif");
 		
 		if(null == hj.connectedBody)
 			return;
