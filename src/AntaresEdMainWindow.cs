@@ -149,9 +149,9 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			string buttonText = Lang("search");
 			if (monoScriptLastSelected == found) {
 				buttonText = Lang("chosen");
-				GUI.color = Color.Lerp(Color.cyan, Color.white, 0.75f);
+				GUI.color = colorSelected;
 			}
-			if (GUILayout.Button( buttonText,GUILayout.Width( 64 ))) {
+			if (GUILayout.Button( buttonText,GUILayout.Width( buttonWidth ))) {
 				// refresh mode
 				monoScriptLastSelected = found;
 				monoScriptLastSelectedContent = iconHolder[i];
