@@ -381,12 +381,12 @@ public class AntaresBasket : EditorWindow
                 toRemove                            = tex[i];   
             }
 
-            bool m = listToExportMainAsset[tex[i]];
+            bool wasMain = listToExportMainAsset[tex[i]];
             listToExportMainAsset[tex[i]] = GUILayout.Toggle(listToExportMainAsset[tex[i]], "Main Asset");
 
-            if (m != listToExportMainAsset[tex[i]])
+            if (wasMain != listToExportMainAsset[tex[i]])
             {
-                if (!m) mainAsset = tex[i];
+                if (!wasMain) mainAsset = tex[i];
                 else mainAsset = null;
 
                 int cnt = 0;
