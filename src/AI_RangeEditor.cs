@@ -96,8 +96,8 @@ public class AI_RangeEditor: Editor
 	void ClearAllZones ()
 	{
 		_target.showRings = false;
-		foreach (AI_RangeMarker markers in _target.markersComponents)
-			DestroyImmediate (markers.gameObject);
+		foreach (AI_RangeMarker marker in _target.markersComponents)
+			DestroyImmediate (marker.gameObject);
 		_target.markersComponents.Clear ();
 		_changed = true;
 	}
@@ -142,9 +142,9 @@ public class AI_RangeEditor: Editor
 			// Gameobject parent
 			GUILayout.BeginHorizontal ();
 			{
-				Transform _parentTransform = _target.markersComponents [i].parentTransform;
+				Transform markerParent = _target.markersComponents [i].parentTransform;
 				_target.markersComponents [i].parentTransform = EditorGUILayout.ObjectField (_target.markersComponents [i].parentTransform, typeof(Transform), GUILayout.Width (128f)) as Transform;
-				if (_target.markersComponents [i].parentTransform != _parentTransform)
+				if (_target.markersComponents [i].parentTransform != markerParent)
 					_changed = true;
 				
 				// parent movement axis

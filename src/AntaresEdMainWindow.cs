@@ -250,7 +250,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			if (GUILayout.Button( "Export", GUILayout.Width( assetsVar.exportButtonWidth ) )) {
 				SaveToBundles( assetsVar.filesInProject, assetsVar.collectDependencies );
 			}
-			int selfLSpaceWidth = 400;
+			int rightFieldWidth = 400;
 			GUILayout.BeginHorizontal( GUILayout.Width(512));
 			bool refresh = false;
             assetsVar.exportExtPrefab = GUILayout.Toggle(assetsVar.exportExtPrefab, ".prefab");
@@ -271,7 +271,7 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 			GUILayout.BeginHorizontal();
 			scrolls[ "AssetTabExportLeft" ] = DrawField( AssetExportTabLeftField, genericEditorSkin, (Vector2)scrolls[ "AssetTabExportLeft" ], GUILayout.ExpandWidth( true ));
 			// right field
-			scrolls[ "AssetTabExportRight" ] = DrawField( AssetExportTabRightField, genericEditorSkin, (Vector2)scrolls[ "AssetTabExportRight" ], GUILayout.Width(selfLSpaceWidth));
+			scrolls[ "AssetTabExportRight" ] = DrawField( AssetExportTabRightField, genericEditorSkin, (Vector2)scrolls[ "AssetTabExportRight" ], GUILayout.Width(rightFieldWidth));
 			GUILayout.EndHorizontal();
 		}
 		else if (assetsVar.choosenTab == AssetTab.FindAssets) {
@@ -351,12 +351,12 @@ public class AntaresEdMainWindow : AntaresEdWindow {
 				continue;
 			}
 			List<ExportedOptions> fields = (List<ExportedOptions>)assetsVar.filesInProject[ tempDI ];
-			bool boolTemp = selectAll[ curentCnt ];
+			bool oldSelectAll = selectAll[ curentCnt ];
 			selectAll[ curentCnt ] = GUILayout.Toggle( selectAll[ curentCnt ], Lang( "Select All" ) + "  (" + fields.Count + " " + Lang( "Objects" ) + ")" );
 			int fieldsC = fields.Count;
 			for (int i = 0; i < fieldsC; i++) {
 				ExportedOptions tempEO = fields[ i ];
-				if (selectAll[ curentCnt ] != boolTemp)
+				if (selectAll[ curentCnt ] != oldSelectAll)
 					tempEO.markedToSave = selectAll[ curentCnt ];
 				tempEO.ShowGUI();
 			}

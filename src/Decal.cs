@@ -104,14 +104,14 @@ public static partial class AntaresDecal
 		Vector3[] newVertexs = new Vector3[decal.decalMesh.vertexCount];
 		decal.decalMesh.vertices.CopyTo(newVertexs, 0);
 		
-		Vector3 shiftFromHit = new Vector3(0, shiftfromHit, 0);
+		Vector3 shiftFromHit_vec3 = new Vector3(0, shiftfromHit, 0);
 		Vector3 shiftForShiftRay = new Vector3(0, shiftForRay, 0);
 		
 		for(int i = 0; i < 9; i++)
 		{
 			if (Physics.Raycast (decal.decalTransform.TransformPoint(newVertexs[i]) + shiftForShiftRay, Vector3.down, out hit, distance)) 
 			{
-				newVertexs[i] = decal.decalTransform.InverseTransformPoint(hit.point + shiftFromHit);
+				newVertexs[i] = decal.decalTransform.InverseTransformPoint(hit.point + shiftFromHit_vec3);
 				Debug.DrawLine(decal.decalTransform.TransformPoint(newVertexs[i]) + shiftForShiftRay, hit.point, Color.green);
 			} 
 		}
