@@ -13,7 +13,7 @@ public class AntaresBasket : EditorWindow
     private static AntaresBasket       window;
 
     private static int                  currentButton   = 0;
-    private static int                  buttonsCount          = 8;
+    private static int                  buttonsCount    = 8;
     private bool                        completeAssets; //Complete assets
     private bool                        deterministicAssetBundle=false; // Deterministic assets - same asset build = first build
 
